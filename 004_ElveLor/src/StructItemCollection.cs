@@ -1,0 +1,51 @@
+using System.Collections;
+
+namespace ElveLor
+{
+	/// <summary>
+	/// Typed list of StructItem; Count() and Length report the same number.
+	/// </summary>
+	public class StructItemCollection:CollectionBase
+	{
+		public StructItem  this[int index] 
+		{
+			get{return (StructItem)List[index];}
+			set {List[index]=value;}
+		}
+
+		public void Add(StructItem structItem)
+		{
+			List.Add(structItem);
+		}
+		/// <summary>
+		/// Numberof Collection
+		/// </summary>
+		public int Count()
+		{
+			return (int)List.Count;
+		}
+		public int Length
+		{
+			get { return (int)List.Count;}
+		}
+
+		/// <summary>
+		/// ItemCode must already carry the "Sal" prefix; the match is case-sensitive and the first
+		/// hit wins.
+		/// </summary>
+		public int Order(string ItemCode)
+		{
+			int i;
+			for(i=0;i<List.Count;i++)
+			{
+				if(("Sal"+((StructItem)List[i]).Code)==ItemCode)
+				{
+					break;
+				}
+			}
+			return ((StructItem)List[i]).Order;
+		}
+
+
+	}
+}
