@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Mono.Data.Sqlite;
+using PersonalTaxNet;
+
+namespace PersonalTaxNet.Tests
+{
+	/// <summary>A fresh database made from PersonalTax.sql by the program's own start code.</summary>
+	public static class Db
+	{
+		public static string Fresh()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "pt_" + Guid.NewGuid().ToString("N") + ".db");
+			Common.PrepareDatabase(file);
+			Common.companyInfo = new ElveLor.ClsSystem(Common.ConnString).GetCompanyInfo(Common.CompanyName);
+			Common.sysConfig = new ElveLor.ClsSystem(Common.ConnString).GetSysConfig(Common.companyInfo.ID);
+			return file;
+		}
+
+		public static object Scalar(string sql)
+		{
+			using (SqliteConnection c = new SqliteConnection(Common.ConnString))
+			{
+				c.Open();
+				using (SqliteCommand cmd = new SqliteCommand(sql, c)) return cmd.ExecuteScalar();
+			}
+		}
+	}
+
+	/// <summary>Private members of the screens, and modal message boxes answered as a user would.</summary>
+	public static class Ui
+	{
+		public static T Get<T>(object o, string name)
+		{
+			for (Type t = o.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+				if (f != null) return (T)f.GetValue(o);
+			}
+			throw new MissingFieldException(name);
+		}
+
+		public static object Call(object o, string name, params object[] args)
+		{
+			return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+		}
+
+		/// <summary>Runs action; every message box it opens is answered with answer; returns their texts.</summary>
+		public static List<string> Answering(DialogResult answer, Action action)
+		{
+			List<string> texts = new List<string>();
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form f in new List<Form>(OpenForms()))
+				{
+					if (f.GetType().Name != "MessageBoxForm" || !f.Visible) continue;
+					string text = "";
+					foreach (FieldInfo fi in f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+						if (fi.FieldType == typeof(string) && fi.Name.Contains("msgbox_text")) text = (string)fi.GetValue(f);
+					texts.Add(text);
+					f.DialogResult = answer;
+				}
+			};
+			timer.Start();
+			try { action(); } finally { timer.Stop(); }
+			return texts;
+		}
+
+		static IEnumerable<Form> OpenForms()
+		{
+			foreach (Form f in Application.OpenForms) yield return f;
+		}
+	}
+}
