@@ -48,27 +48,36 @@ namespace PersonalTaxNet.Tests
 			return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
 		}
 
-		/// <summary>Runs action; every message box it opens is answered with answer; returns their texts.</summary>
-		public static List<string> Answering(DialogResult answer, Action action)
+		/// <summary>Runs action; every message box it opens is answered with answer, every other
+		/// new dialog is handed once to onDialog (posted, as Mono fires no timer inside its own
+		/// Tick); returns the message boxes' texts.</summary>
+		public static List<string> Answering(DialogResult answer, Action action, Action<Form> onDialog = null)
 		{
 			List<string> texts = new List<string>();
+			HashSet<Form> seen = new HashSet<Form>(OpenForms());
 			Timer timer = new Timer();
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
 				foreach (Form f in new List<Form>(OpenForms()))
 				{
-					if (f.GetType().Name != "MessageBoxForm" || !f.Visible) continue;
-					string text = "";
+					if (!f.Visible || seen.Contains(f)) continue;
+					seen.Add(f);
+					if (f.GetType().Name != "MessageBoxForm") { Form d = f; if (onDialog != null) d.BeginInvoke((MethodInvoker)delegate { onDialog(d); }); continue; }
 					foreach (FieldInfo fi in f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-						if (fi.FieldType == typeof(string) && fi.Name.Contains("msgbox_text")) text = (string)fi.GetValue(f);
-					texts.Add(text);
+						if (fi.Name == "msgbox_text") texts.Add((string)fi.GetValue(f));
 					f.DialogResult = answer;
 				}
 			};
 			timer.Start();
 			try { action(); } finally { timer.Stop(); }
 			return texts;
+		}
+
+		/// <summary>Makes row (1-based, as the grid counts) the current row of a grid.</summary>
+		public static void Select(DataGridView grid, int row)
+		{
+			grid.CurrentCell = grid.Rows[row - 1].Cells[0];
 		}
 
 		static IEnumerable<Form> OpenForms()

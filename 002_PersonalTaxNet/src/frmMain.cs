@@ -16,6 +16,10 @@ namespace PersonalTaxNet
 		{
 			MenuItem mnuSystem = this.mainMenu.MenuItems.Add("系统(&S)");
 			mnuSystem.MenuItems.Add("退出(&X)", new EventHandler(this.mnuExit_Click));
+			MenuItem mnuBase = this.mainMenu.MenuItems.Add("基础设置(&B)");
+			mnuBase.MenuItems.Add("部门信息设置(&D)", delegate { this.ShowChild(frmDepartmentInfo.Instance); });
+			mnuBase.MenuItems.Add("税目税率设置(&T)", delegate { this.ShowChild(frmTaxitemInfo.Instance); });
+			mnuBase.MenuItems.Add("工资结构设置(&S)", delegate { this.ShowChild(frmSalaryStructInfo.Instance); });
 			this.statusBar.Text = Common.companyInfo == null ? "" : Common.companyInfo.Name;
 			Common.PB = new ProgressBar();
 			Common.PB.Dock = DockStyle.Right;
