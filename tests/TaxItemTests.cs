@@ -1,0 +1,79 @@
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using ElveLor;
+using LanmeLio;
+using Xunit;
+
+namespace PersonalTaxNet.Tests
+{
+	public class TaxItemTests
+	{
+		[Fact]
+		public void J13_J14_ItemsListedWithDeduction_BracketChangeKept()
+		{
+			Db.Fresh();
+			frmTaxitemInfo.Instance = null;
+			frmTaxitemInfo f = frmTaxitemInfo.Instance;
+			f.Show();
+			C1FlexGrid grid = Ui.Get<C1FlexGrid>(f, "clInfo");
+			Assert.Equal("100203", grid.Rows[1][0]);
+			Assert.Equal(2000m, grid.Rows[1][2]);
+			Ui.Select(grid, 1);
+			var texts = Ui.Answering(DialogResult.OK, () => Ui.Call(f, "SetTaxRatio"), d =>
+			{
+				C1FlexGrid[] grids = Ui.Get<C1FlexGrid[]>(d, "grids");
+				Assert.Equal(9, grids[0].Rows.Count - 1);
+				Assert.Equal(475m, grids[1].Rows[1][2]);
+				grids[0].Rows[1][3] = 3m;
+				Ui.Get<Button>(d, "btnSave").PerformClick();
+				d.Close();
+			});
+			Assert.Equal(new[] { "税率信息保存成功！" }, texts);
+			TaxRateCollection rates = new ClsTaxRatio(Common.ConnString).LoadTaxRatios("100203", "01");
+			Assert.Equal(3m, rates[0].Cess);
+			Assert.Equal(9, rates.Length);
+			Assert.Equal(15375m, rates.taxRate(200000m).Deduct);
+		}
+
+		[Fact]
+		public void J15_TaxItemAddedThroughTheDialogIsListed()
+		{
+			Db.Fresh();
+			frmTaxitemInfo.Instance = null;
+			frmTaxitemInfo f = frmTaxitemInfo.Instance;
+			f.Show();
+			var texts = Ui.Answering(DialogResult.OK, () => Ui.Call(f, "Add"), d =>
+			{
+				Ui.Get<TextBox>(d, "txtID").Text = "100209";
+				Ui.Get<TextBox>(d, "txtName").Text = "特许权使用费所得";
+				Ui.Get<TextBox>(d, "txtDerate").Text = "800";
+				Ui.Get<Button>(d, "btnOK").PerformClick();
+			});
+			Assert.Equal(new[] { "税目信息添加成功！" }, texts);
+			Assert.Equal("特许权使用费所得", new ClsTaxItems(Common.ConnString).LoadTaxItems(false).Find("100209").Name);
+		}
+
+		[Fact]
+		public void J7_J11_J12_StructuresListedLockedAndDeletedFromTheList()
+		{
+			Db.Fresh();
+			SalStruct s = new SalStruct();
+			s.Company = Common.companyInfo.ID; s.Code = "01"; s.Name = "月工资"; s.TaxItem = "100203";
+			s.StructItems.Add(new StructItem { Code = "N01", Name = "基本工资", Modulus = 1, Order = 1 });
+			string msg;
+			Assert.True(new ClsSalaryStruct(Common.ConnString).Add(s, out msg), msg);
+			frmSalaryStructInfo.Instance = null;
+			frmSalaryStructInfo f = frmSalaryStructInfo.Instance;
+			f.Show();
+			C1FlexGrid grid = Ui.Get<C1FlexGrid>(f, "clInfo");
+			Assert.Equal("月工资", grid.Rows[1][1]);
+			Ui.Select(grid, 1);
+			Ui.Call(f, "ChangeStatus");
+			Assert.Equal(System.Drawing.Color.Red, grid.Rows[1].StyleNew.ForeColor);
+			Ui.Select(grid, 1);
+			Assert.Equal(new[] { "您确定要删除选中的工资结构吗？" }, Ui.Answering(DialogResult.Yes, () => Ui.Call(f, "Delete")));
+			Assert.Null(grid.Rows[1].UserData);
+			Assert.Equal(0L, Db.Scalar("select count(*) from salarystruct_info"));
+		}
+	}
+}
