@@ -44,6 +44,23 @@ namespace PersonalTaxNet
 			base.ClientSize = new Size(680, 389);
 		}
 
+		// Closing validates only the focused control, as .NET does; Mono would validate every child.
+		public override bool ValidateChildren()
+		{
+			System.ComponentModel.CancelEventArgs e = new System.ComponentModel.CancelEventArgs();
+			if (base.ActiveControl != null && base.ActiveControl.CausesValidation)
+				typeof(Control).GetMethod("OnValidating", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(base.ActiveControl, new object[] { e });
+			return !e.Cancel;
+		}
+
+		// A child window that closes itself while it is being shown has left its MDI parent: Mono's
+		// MDI handler would then fail on the parent.
+		protected override void OnLocationChanged(System.EventArgs e)
+		{
+			if (!base.IsDisposed)
+				base.OnLocationChanged(e);
+		}
+
 		private Button NewButton(string text, int index)
 		{
 			Button button = new Button();

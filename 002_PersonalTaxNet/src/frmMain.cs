@@ -20,6 +20,12 @@ namespace PersonalTaxNet
 			mnuBase.MenuItems.Add("部门信息设置(&D)", delegate { this.ShowChild(frmDepartmentInfo.Instance); });
 			mnuBase.MenuItems.Add("税目税率设置(&T)", delegate { this.ShowChild(frmTaxitemInfo.Instance); });
 			mnuBase.MenuItems.Add("工资结构设置(&S)", delegate { this.ShowChild(frmSalaryStructInfo.Instance); });
+			MenuItem mnuIncome = this.mainMenu.MenuItems.Add("其他所得(&O)");
+			mnuIncome.MenuItems.Add("全年一次性奖金发放(&A)", delegate { this.ShowSalaryOther(1); });
+			mnuIncome.MenuItems.Add("发放内退一次性补偿金(&R)", delegate { this.ShowSalaryOther(2); });
+			mnuIncome.MenuItems.Add("发放解聘一次性补偿金(&D)", delegate { this.ShowSalaryOther(3); });
+			mnuIncome.MenuItems.Add("非工薪性质个人收入管理(&N)", delegate { this.ShowChild(frmOtherTax.Instance); });
+			mnuIncome.MenuItems.Add("申报数据导入(&I)", delegate { new frmLoadDeclare().ShowDialog(); });
 			this.statusBar.Text = Common.companyInfo == null ? "" : Common.companyInfo.Name;
 			Common.PB = new ProgressBar();
 			Common.PB.Dock = DockStyle.Right;
@@ -42,6 +48,27 @@ namespace PersonalTaxNet
 			child.MdiParent = this;
 			child.Show();
 			child.Activate();
+		}
+
+		/// <summary>
+		/// taxType is read only when the window loads: another kind needs a new window.
+		/// </summary>
+		private void ShowSalaryOther(int taxType)
+		{
+			frmSalaryOther f = frmSalaryOther.Instance;
+			if (f.taxType != taxType && f.Visible)
+			{
+				// Close asks before discarding changes.
+				f.Close();
+				if (!f.IsDisposed)
+				{
+					f.Activate();
+					return;
+				}
+				f = frmSalaryOther.Instance;
+			}
+			f.taxType = taxType;
+			this.ShowChild(f);
 		}
 
 		private void mnuExit_Click(object sender, EventArgs e)
