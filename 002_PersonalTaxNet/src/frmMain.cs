@@ -20,6 +20,7 @@ namespace PersonalTaxNet
 			mnuBase.MenuItems.Add("部门信息设置(&D)", delegate { this.ShowChild(frmDepartmentInfo.Instance); });
 			mnuBase.MenuItems.Add("税目税率设置(&T)", delegate { this.ShowChild(frmTaxitemInfo.Instance); });
 			mnuBase.MenuItems.Add("工资结构设置(&S)", delegate { this.ShowChild(frmSalaryStructInfo.Instance); });
+			mnuBase.MenuItems.Add("纳税人信息设置(&P)", delegate { this.ShowChild(frmTaxPayerInfo.Instance); });
 			MenuItem mnuIncome = this.mainMenu.MenuItems.Add("其他所得(&O)");
 			mnuIncome.MenuItems.Add("全年一次性奖金发放(&A)", delegate { this.ShowSalaryOther(1); });
 			mnuIncome.MenuItems.Add("发放内退一次性补偿金(&R)", delegate { this.ShowSalaryOther(2); });
