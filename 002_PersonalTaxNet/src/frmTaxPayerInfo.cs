@@ -41,6 +41,8 @@ namespace PersonalTaxNet
 			this.btnSearch.Visible = false;
 			this.btnImport.Click += new System.EventHandler(this.btnImport_Click);
 			this.btnRefresh.Click += new System.EventHandler(this.btnRefresh_Click);
+			this.btnPrint.Visible = true;
+			this.btnPrint.Click += new System.EventHandler(this.btnPrint_Click);
 			// 
 			// clInfo: the same 16 columns as frmImportTaxpayer's columns 1-16
 			// 
@@ -198,6 +200,11 @@ namespace PersonalTaxNet
 		private void btnImport_Click(object sender, System.EventArgs e)
 		{
 			this.Import();
+		}
+
+		private void btnPrint_Click(object sender, System.EventArgs e)
+		{
+			frmReportSelect.Open(this.MdiParent, 7);
 		}
 
 		private void btnRefresh_Click(object sender, System.EventArgs e)
