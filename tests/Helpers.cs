@@ -74,6 +74,29 @@ namespace PersonalTaxNet.Tests
 			return texts;
 		}
 
+		/// <summary>Types a name into an open file dialog and presses its Open/Save button.</summary>
+		public static void Pick(FileDialog dlg, string file)
+		{
+			Get<ComboBox>(dlg, "fileNameComboBox").Text = file;
+			typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { null, EventArgs.Empty });
+		}
+
+		/// <summary>An .xls file whose Sheet1 holds rows (strings as text, other values as numbers).</summary>
+		public static string Xls(params object[][] rows)
+		{
+			NPOI.HSSF.UserModel.HSSFWorkbook book = new NPOI.HSSF.UserModel.HSSFWorkbook();
+			NPOI.SS.UserModel.ISheet sheet = book.CreateSheet("Sheet1");
+			for (int r = 0; r < rows.Length; r++)
+				for (int c = 0; c < rows[r].Length; c++)
+				{
+					NPOI.SS.UserModel.ICell cell = (sheet.GetRow(r) ?? sheet.CreateRow(r)).CreateCell(c);
+					if (rows[r][c] is string) cell.SetCellValue((string)rows[r][c]); else cell.SetCellValue(Convert.ToDouble(rows[r][c]));
+				}
+			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
+			using (FileStream fs = File.Create(file)) book.Write(fs);
+			return file;
+		}
+
 		/// <summary>Makes row (1-based, as the grid counts) the current row of a grid.</summary>
 		public static void Select(DataGridView grid, int row)
 		{

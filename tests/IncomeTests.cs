@@ -42,21 +42,6 @@ namespace PersonalTaxNet.Tests
 			Db.Scalar("insert into salary_tax_list (company,taxpayer,taxyear,taxmonth,totalincome,derate,realderate) values ('01','0002'," + ym + "," + income2 + "," + (derate + 2800) + ",0)");
 		}
 
-		static string Xls(params object[][] rows)
-		{
-			HSSFWorkbook book = new HSSFWorkbook();
-			ISheet sheet = book.CreateSheet("Sheet1");
-			for (int r = 0; r < rows.Length; r++)
-				for (int c = 0; c < rows[r].Length; c++)
-				{
-					ICell cell = (sheet.GetRow(r) ?? sheet.CreateRow(r)).CreateCell(c);
-					if (rows[r][c] is string) cell.SetCellValue((string)rows[r][c]); else cell.SetCellValue(Convert.ToDouble(rows[r][c]));
-				}
-			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
-			using (FileStream fs = File.Create(file)) book.Write(fs);
-			return file;
-		}
-
 		static void Pick(frmSelectPayer d, params string[] codes)
 		{
 			foreach (ListViewItem i in Ui.Get<ListView>(d, "lvPayer").Items) i.Checked = Array.IndexOf(codes, i.Text) >= 0;
@@ -158,7 +143,7 @@ namespace PersonalTaxNet.Tests
 		{
 			People();
 			Wages(Common.GetDefaultMonth(), Common.GetDefaultMonth(), 5000, 5000, 2000);
-			string xls = Xls(new object[] { "工号", "奖金" }, new object[] { "0002", 6000.005 }, new object[] { "0001", 12000 });
+			string xls = Ui.Xls(new object[] { "工号", "奖金" }, new object[] { "0002", 6000.005 }, new object[] { "0001", 12000 });
 			List<string> texts;
 			frmSalaryOther f = Open(1, DialogResult.No, out texts);
 			Ui.Get<DevExpress.XtraEditors.ComboBoxEdit>(f, "cbDept").SelectedIndex = 0;
@@ -180,7 +165,7 @@ namespace PersonalTaxNet.Tests
 		public void J24_to_J29_NonWageIncomeAddedImportedCalculatedSavedReloadedRemoved()
 		{
 			People();
-			string xls = Xls(new object[] { "工号", "项目", "日期", "收入", "捐赠" },
+			string xls = Ui.Xls(new object[] { "工号", "项目", "日期", "收入", "捐赠" },
 				new object[] { "0001", "100207", "2008-03-05", 800, "" }, new object[] { "9999", "100207", "2008-03-05", 900, "" });
 			frmOtherTax.Instance = null;
 			frmOtherTax f = frmOtherTax.Instance;
@@ -215,7 +200,7 @@ namespace PersonalTaxNet.Tests
 			People();
 			Db.Scalar("insert into WebSend_List (did,company,taxyear,taxmonth,success,totaltax,type) values (7,'0000000001','2007','12',1,99,0)");
 			object[] head = { "taxpayerid", "dyear", "dmonth", "declaredate", "fcontaxitem", "dpayercount", "dfincom", "fderate", "daccounttax", "dtaxrate", "fdeduct", "dtax", "fpaied", "dfreetax", "fpaytax" };
-			string xls = Xls(head,
+			string xls = Ui.Xls(head,
 				new object[] { "0000000001", "2008", "4", "2008-05-10", "100203", 2, 9000, 4000, 5000, 15, 125, 625, 0, 0, 625 },
 				new object[] { "0000000001", "2008", "3", "2008-04-10", "100207", 1, 800, 0, 800, 3, 0, 24, 0, 0, 24 },
 				new object[] { "0000000002", "2008", "3", "2008-04-10", "100207", 1, 900, 0, 900, 3, 0, 27, 0, 0, 27 },

@@ -185,7 +185,7 @@ namespace PersonalTaxNet.Tests
 				foreach (string b in f == c ? new[] { "btnSet", "btnSearch" } : new[] { "btnAdd", "btnEdit" })
 					Ui.Get<Button>(f, b).PerformClick();
 				string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
-				Assert.Equal(new[] { "报表数据导出完毕！" }, Ui.Answering(DialogResult.OK, () => Ui.Get<Button>(f, "btnExport").PerformClick(), d => Pick(Common.SaveDlg, file)));
+				Assert.Equal(new[] { "报表数据导出完毕！" }, Ui.Answering(DialogResult.OK, () => Ui.Get<Button>(f, "btnExport").PerformClick(), d => Ui.Pick(Common.SaveDlg, file)));
 				ISheet sheet;
 				using (FileStream fs = File.OpenRead(file)) sheet = new HSSFWorkbook(fs).GetSheetAt(0);
 				ICell total = sheet.GetRow(4).GetCell(4);
@@ -193,13 +193,6 @@ namespace PersonalTaxNet.Tests
 				Assert.Equal(f == c ? 500 : 3550, total.NumericCellValue);
 				Assert.Equal("张三", sheet.GetRow(3).GetCell(1).StringCellValue);
 			}
-		}
-
-		/// <summary>Types a name into the open file dialog and presses its Save button.</summary>
-		static void Pick(FileDialog dlg, string file)
-		{
-			Ui.Get<ComboBox>(dlg, "fileNameComboBox").Text = file;
-			typeof(FileDialog).GetMethod("OnClickOpenSaveButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dlg, new object[] { null, EventArgs.Empty });
 		}
 
 		static string Text(AxCell cell, int col, int row)

@@ -18,20 +18,6 @@ namespace PersonalTaxNet.Tests
 	{
 		const string Id1 = "110101198001020016", Id2 = "110101198001020024", Id3 = "110101198001020032", BadCheck = "110101198001020017";
 
-		static string Xls(params string[][] rows)
-		{
-			string file = Path.Combine(Path.GetTempPath(), "tp_" + Guid.NewGuid().ToString("N") + ".xls");
-			HSSFWorkbook book = new HSSFWorkbook();
-			ISheet sheet = book.CreateSheet("Sheet1");
-			for (int r = 0; r < rows.Length; r++)
-			{
-				IRow row = sheet.CreateRow(r);
-				for (int c = 0; c < rows[r].Length; c++) row.CreateCell(c).SetCellValue(rows[r][c]);
-			}
-			using (FileStream fs = File.Create(file)) book.Write(fs);
-			return file;
-		}
-
 		static void Dept(string code)
 		{
 			DepartmentInfo d = new DepartmentInfo();
@@ -71,13 +57,6 @@ namespace PersonalTaxNet.Tests
 			foreach (Form f in Application.OpenForms) yield return f;
 		}
 
-		/// <summary>Types a name into an open file dialog and presses its Open/Save button.</summary>
-		static void Pick(FileDialog dlg, string file)
-		{
-			Ui.Get<ComboBox>(dlg, "fileNameComboBox").Text = file;
-			typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { null, EventArgs.Empty });
-		}
-
 		static void Click(Form f, string button)
 		{
 			Ui.Get<Button>(f, button).PerformClick();
@@ -87,14 +66,14 @@ namespace PersonalTaxNet.Tests
 		public void J30_MappingPairsCheckedItemsWithChosenColumns()
 		{
 			Db.Fresh();
-			string file = Xls(new[] { "编号", "收入", "捐赠" }, new[] { "1", "100", "5" });
+			string file = Ui.Xls(new[] { "编号", "收入", "捐赠" }, new[] { "1", "100", "5" });
 			frmImportData frm = new frmImportData(new[] { "收入额", "其他", "捐赠可抵扣金额" }, true);
 			frm.Show();
 			string bad = Path.GetTempFileName();
 			List<string> texts = Ui.Answering(DialogResult.OK, () =>
-				Play(() => Click(frm, "btnPath"), "DialogForm", (Action<Form>)(f => Pick(Common.OpenDlg, bad))));
+				Play(() => Click(frm, "btnPath"), "DialogForm", (Action<Form>)(f => Ui.Pick(Common.OpenDlg, bad))));
 			Assert.Equal(new[] { "打开文件出错！" }, texts);
-			Play(() => Click(frm, "btnPath"), "DialogForm", (Action<Form>)(f => Pick(Common.OpenDlg, file)));
+			Play(() => Click(frm, "btnPath"), "DialogForm", (Action<Form>)(f => Ui.Pick(Common.OpenDlg, file)));
 			ListView field = Ui.Get<ListView>(frm, "LvField");
 			Assert.Equal(3, field.Items.Count);
 			foreach (int i in new[] { 1, 2 })
@@ -120,7 +99,7 @@ namespace PersonalTaxNet.Tests
 		{
 			Db.Fresh();
 			Dept("001");
-			string file = Xls(new[] { "工号", "姓名", "身份证", "部门" }, new[] { "0001", "甲", Id1, "001" },
+			string file = Ui.Xls(new[] { "工号", "姓名", "身份证", "部门" }, new[] { "0001", "甲", Id1, "001" },
 				new[] { "0002", "乙", BadCheck, "001" }, new[] { "0003", "丙", Id2, "009" }, new[] { "0004", "丁", Id3, "001" });
 			frmTaxPayerInfo list = frmTaxPayerInfo.Instance;
 			list.Show();
@@ -141,7 +120,7 @@ namespace PersonalTaxNet.Tests
 					Ui.Get<ComboBox>(f, "cbCompare").SelectedIndex = 0;
 					Click(f, "btnImport");
 				}),
-				"DialogForm", (Action<Form>)(f => Pick(Common.OpenDlg, file)),
+				"DialogForm", (Action<Form>)(f => Ui.Pick(Common.OpenDlg, file)),
 				"frmImportTaxpayer", (Action<Form>)(f =>
 				{
 					C1FlexGrid g = Ui.Get<C1FlexGrid>(f, "clInfo");
@@ -190,7 +169,7 @@ namespace PersonalTaxNet.Tests
 
 			string file = Path.Combine(Path.GetTempPath(), "tp_" + Guid.NewGuid().ToString("N") + ".xls");
 			List<string> texts = Ui.Answering(DialogResult.OK, () =>
-				Play(() => Click(frm, "button1"), "DialogForm", (Action<Form>)(f => Pick(Common.SaveDlg, file))));
+				Play(() => Click(frm, "button1"), "DialogForm", (Action<Form>)(f => Ui.Pick(Common.SaveDlg, file))));
 			Assert.Equal(new[] { "报表数据导出完毕！" }, texts);
 			DataTable dt = new STExport.ClsExport(Common.companyInfo, "", "", "").ImportData(file, "Sheet1");
 			Assert.Equal("备注", dt.Columns[16].ColumnName);
