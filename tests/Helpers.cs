@@ -20,6 +20,15 @@ namespace PersonalTaxNet.Tests
 			return file;
 		}
 
+		/// <summary>A top-level department of the current company, added through ClsDepartment.</summary>
+		public static void Dept(string code, string name = null)
+		{
+			ElveLor.DepartmentInfo d = new ElveLor.DepartmentInfo();
+			d.Company = Common.companyInfo.ID; d.Code = code; d.Name = name ?? "部门" + code; d.Level = 1;
+			string msg;
+			Xunit.Assert.True(new LanmeLio.ClsDepartment(Common.ConnString).Add(d, out msg), msg);
+		}
+
 		public static object Scalar(string sql)
 		{
 			using (SqliteConnection c = new SqliteConnection(Common.ConnString))

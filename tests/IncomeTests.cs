@@ -19,10 +19,8 @@ namespace PersonalTaxNet.Tests
 		static void People()
 		{
 			Db.Fresh();
-			DepartmentInfo d = new DepartmentInfo();
-			d.Company = Common.companyInfo.ID; d.Code = "001"; d.Name = "财务部"; d.Level = 1;
+			Db.Dept("001", "财务部");
 			string msg;
-			Assert.True(new ClsDepartment(Common.ConnString).Add(d, out msg), msg);
 			for (int i = 1; i <= 2; i++)
 			{
 				TaxpayerInfo p = new TaxpayerInfo();

@@ -43,7 +43,7 @@ namespace PersonalTaxNet.Tests
 			Db.Fresh();
 			string co = Common.companyInfo.ID, msg;
 			foreach (string[] d in new[] { new[] { "001", "财务部" }, new[] { "002", "销售部" } })
-				new ClsDepartment(Common.ConnString).Add(new DepartmentInfo { Company = co, Code = d[0], Name = d[1], Level = 1 }, out msg);
+				Db.Dept(d[0], d[1]);
 			string[][] people = { new[] { "0001", "张三", "110101198001020011", "001" }, new[] { "0002", "李四", "110101198102030022", "002" }, new[] { "0003", "王五", "110101198203040033", "001" } };
 			foreach (string[] p in people)
 				Assert.True(new ClsTaxpayer(Common.ConnString).Add(new TaxpayerInfo { CompanyID = co, Code = p[0], Name = p[1], IDCard = p[2], Department = p[3], Account = "6222" + p[0] }, out msg), msg);

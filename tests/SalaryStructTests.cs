@@ -42,10 +42,8 @@ namespace PersonalTaxNet.Tests
 		public void J11_J12_DeleteRefusedWhileSalaryDataExists_TaxpayerChangesFollow()
 		{
 			Db.Fresh();
-			DepartmentInfo d = new DepartmentInfo();
-			d.Company = Common.companyInfo.ID; d.Code = "001"; d.Name = "部门"; d.Level = 1;
+			Db.Dept("001");
 			string msg;
-			new ClsDepartment(Common.ConnString).Add(d, out msg);
 			TaxpayerInfo p = new TaxpayerInfo();
 			p.CompanyID = Common.companyInfo.ID; p.Code = "0001"; p.Name = "张三"; p.IDCard = "110101198001020011"; p.Department = "001";
 			ClsTaxpayer tp = new ClsTaxpayer(Common.ConnString);

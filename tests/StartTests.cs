@@ -16,14 +16,6 @@ namespace PersonalTaxNet.Tests
 			return p;
 		}
 
-		static void Dept(string code)
-		{
-			DepartmentInfo d = new DepartmentInfo();
-			d.Company = Common.companyInfo.ID; d.Code = code; d.Name = "部门" + code; d.Level = 1;
-			string msg;
-			Assert.True(new ClsDepartment(Common.ConnString).Add(d, out msg), msg);
-		}
-
 		[Fact]
 		public void J1_Login_EmptyPasswordOpens_WrongOneRefusedAndStays()
 		{
@@ -91,7 +83,7 @@ namespace PersonalTaxNet.Tests
 		public void J40_J44_AddedTaxpayerIsListedAndFound()
 		{
 			Db.Fresh();
-			Dept("001");
+			Db.Dept("001");
 			ClsTaxpayer tp = new ClsTaxpayer(Common.ConnString);
 			string msg;
 			Assert.True(tp.Add(Payer("0001", "110101198001020011", "001"), out msg), msg);
@@ -109,7 +101,7 @@ namespace PersonalTaxNet.Tests
 		public void J31_BatchAddRefusesDuplicatesAndUnknownDepartments()
 		{
 			Db.Fresh();
-			Dept("001");
+			Db.Dept("001");
 			ClsTaxpayer tp = new ClsTaxpayer(Common.ConnString);
 			var conn = tp.BeginBatchAdd();
 			tp.BatchAdd(Payer("0001", "110101198001020011", "001"), false, conn);
@@ -128,7 +120,7 @@ namespace PersonalTaxNet.Tests
 		public void J41_J42_J43_EditLockDeleteTaxpayer()
 		{
 			Db.Fresh();
-			Dept("001");
+			Db.Dept("001");
 			ClsTaxpayer tp = new ClsTaxpayer(Common.ConnString);
 			string msg;
 			tp.Add(Payer("0001", "110101198001020011", "001"), out msg);
@@ -147,7 +139,7 @@ namespace PersonalTaxNet.Tests
 		public void J41_EditRolledBackWhenTheNewIdNumberIsTaken()
 		{
 			Db.Fresh();
-			Dept("001");
+			Db.Dept("001");
 			ClsTaxpayer tp = new ClsTaxpayer(Common.ConnString);
 			string msg;
 			tp.Add(Payer("0001", "110101198001020011", "001"), out msg);
@@ -161,7 +153,7 @@ namespace PersonalTaxNet.Tests
 		public void J45_J46_J47_BatchSettingsIdChangesAndReset()
 		{
 			Db.Fresh();
-			Dept("001");
+			Db.Dept("001");
 			ClsTaxpayer tp = new ClsTaxpayer(Common.ConnString);
 			string msg;
 			tp.Add(Payer("0001", "110101198001020011", "001"), out msg);

@@ -18,14 +18,6 @@ namespace PersonalTaxNet.Tests
 	{
 		const string Id1 = "110101198001020016", Id2 = "110101198001020024", Id3 = "110101198001020032", BadCheck = "110101198001020017";
 
-		static void Dept(string code)
-		{
-			DepartmentInfo d = new DepartmentInfo();
-			d.Company = Common.companyInfo.ID; d.Code = code; d.Name = "部门" + code; d.Level = 1;
-			string msg;
-			Assert.True(new ClsDepartment(Common.ConnString).Add(d, out msg), msg);
-		}
-
 		/// <summary>Runs action while a timer plays the user: steps are pairs of a form type name and what to do
 		/// once a visible form of that type appears, in order. Mono's file dialogs are forms named "DialogForm".</summary>
 		static void Play(Action action, params object[] steps)
@@ -98,7 +90,7 @@ namespace PersonalTaxNet.Tests
 		public void J31_J44_ImportedFromTheList_GoodRowsSavedBadOnesRedWithTheReason()
 		{
 			Db.Fresh();
-			Dept("001");
+			Db.Dept("001");
 			string file = Ui.Xls(new[] { "工号", "姓名", "身份证", "部门" }, new[] { "0001", "甲", Id1, "001" },
 				new[] { "0002", "乙", BadCheck, "001" }, new[] { "0003", "丙", Id2, "009" }, new[] { "0004", "丁", Id3, "001" });
 			frmTaxPayerInfo list = frmTaxPayerInfo.Instance;
@@ -153,7 +145,7 @@ namespace PersonalTaxNet.Tests
 		public void J32_DuplicatesRefused_RejectedRowsExportedAndShownAlone()
 		{
 			Db.Fresh();
-			Dept("001");
+			Db.Dept("001");
 			string msg;
 			new ClsTaxpayer(Common.ConnString).Add(Payer("0001", Id1), out msg);
 			TaxpayerInfoCollection infos = new TaxpayerInfoCollection();
@@ -188,7 +180,7 @@ namespace PersonalTaxNet.Tests
 		public void J44_ListShowsTheCompanysTaxpayersAndRefreshes()
 		{
 			Db.Fresh();
-			Dept("001");
+			Db.Dept("001");
 			ClsTaxpayer tp = new ClsTaxpayer(Common.ConnString);
 			string msg;
 			TaxpayerInfo p = Payer("0002", Id2);
