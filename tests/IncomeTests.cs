@@ -111,6 +111,25 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
+		public void J17_J18_EachLumpSumKindFromTheMenuAsksOnce_NotAgainOnClose()
+		{
+			People();
+			frmMain main = new frmMain();
+			main.Show();
+			Menu.MenuItemCollection kinds = Ui.Get<MainMenu>(main, "mainMenu").MenuItems[2].MenuItems;
+			for (int t = 0; t < 3; t++)
+			{
+				Assert.Single(Ui.Answering(DialogResult.Yes, () => kinds[t].PerformClick()));
+				frmSalaryOther f = frmSalaryOther.Instance;
+				Assert.Same(main, f.MdiParent);
+				Assert.Empty(Ui.Answering(DialogResult.No, () => f.Close()));
+				Assert.True(f.IsDisposed);
+				Assert.Single(Ui.Answering(DialogResult.No, () => kinds[t].PerformClick()));
+				Assert.Empty(main.MdiChildren);
+			}
+		}
+
+		[Fact]
 		public void J18_J21_J22_J23_SeveranceForAnAddedPayee()
 		{
 			People();

@@ -141,33 +141,38 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J37_PrintSetupHidesColumnsAndGivesBackTheirBestWidths()
+		public void J37_PrintSetupHidesColumnsAndGivesBackEachWindowsBestWidths()
 		{
 			Seed();
 			frmMain main = new frmMain();
 			main.Show();
+			// the detail (10 columns) is drawn before the payment list (5 columns): each window keeps its own widths
+			frmReport detail = Report(main, 1, 1, 1);
 			frmReport f = Report(main, 3);
-			AxCell cell = Ui.Get<AxCell>(f, "Cell");
-			int[] best = Enumerable.Range(0, 5).Select(c => cell.DoGetColBestWidth(c)).ToArray();
-			Func<int[]> widths = () => Enumerable.Range(0, 5).Select(c => { int w = 0; cell.DoGetColWidth(c, ref w); return w; }).ToArray();
-			Assert.Equal(best, widths());
 			object[] captions = null;
-			Action<int, bool, bool> set = (item, tick, ok) => Ui.Answering(DialogResult.OK, () => Ui.Get<Button>(f, "btnSet").PerformClick(), d =>
+			Action<frmReport, int, bool, bool> set = (r, item, tick, ok) => Ui.Answering(DialogResult.OK, () => Ui.Get<Button>(r, "btnSet").PerformClick(), d =>
 			{
 				CheckedListBox lb = Ui.Get<CheckedListBox>(d, "lbCols");
 				captions = lb.Items.Cast<object>().ToArray();
 				lb.SetItemChecked(item, tick);
 				Ui.Get<Button>(d, ok ? "btnOK" : "btnCancel").PerformClick();
 			});
-			set(2, false, true);
+			foreach (frmReport r in new[] { detail, f })
+			{
+				AxCell cell = Ui.Get<AxCell>(r, "Cell");
+				int[] best = Enumerable.Range(0, cell.Cols).Select(c => cell.DoGetColBestWidth(c)).ToArray();
+				Func<int[]> widths = () => Enumerable.Range(0, cell.Cols).Select(c => { int w = 0; cell.DoGetColWidth(c, ref w); return w; }).ToArray();
+				Assert.Equal(best, widths());
+				set(r, 2, false, true);
+				set(r, 3, false, true);
+				Assert.Equal(best.Select((w, c) => c == 2 || c == 3 ? 0 : w), widths());
+				set(r, 2, true, false);
+				Assert.Equal(0, widths()[2]);
+				set(r, 2, true, true);
+				set(r, 3, true, true);
+				Assert.Equal(best, widths());
+			}
 			Assert.Equal(new object[] { "序号", "姓名", "身份证号码", "银行卡号", "实发金额" }, captions);
-			set(3, false, true);
-			Assert.Equal(new[] { best[0], best[1], 0, 0, best[4] }, widths());
-			set(2, true, false);
-			Assert.Equal(0, widths()[2]);
-			set(2, true, true);
-			set(3, true, true);
-			Assert.Equal(best, widths());
 		}
 
 		[Fact]

@@ -44,13 +44,18 @@ namespace PersonalTaxNet
 			base.ClientSize = new Size(680, 389);
 		}
 
-		// Closing validates only the focused control, as .NET does; Mono would validate every child.
+		// Closing asks nothing again: Mono would validate every child, and the focused one was asked
+		// when the window opened or when the focus left it.
 		public override bool ValidateChildren()
 		{
-			System.ComponentModel.CancelEventArgs e = new System.ComponentModel.CancelEventArgs();
-			if (base.ActiveControl != null && base.ActiveControl.CausesValidation)
-				typeof(Control).GetMethod("OnValidating", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(base.ActiveControl, new object[] { e });
-			return !e.Cancel;
+			return true;
+		}
+
+		// A child window that holds the focus counts as focused. Mono otherwise validates the focused
+		// control each time the window is activated, though the focus stays where it is.
+		public override bool Focused
+		{
+			get { return base.Focused || (base.IsMdiChild && base.ContainsFocus); }
 		}
 
 		// A child window that closes itself while it is being shown has left its MDI parent: Mono's

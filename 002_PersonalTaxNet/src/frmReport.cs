@@ -19,11 +19,10 @@ namespace PersonalTaxNet
 	{
 		private AxCELLLib.AxCell Cell;
         /// <summary>
-        /// Best width of each column after the last draw. A column is hidden for printing by
-        /// setting its width to 0 and shown again from this array. Being static, it is shared by
-        /// all report forms.
+        /// Best width of each column after this report window's last draw. A column is hidden for
+        /// printing by setting its width to 0 and shown again from this array.
         /// </summary>
-        private static int[] ColWidth;
+        private int[] ColWidth;
 
 		/// <summary>
 		/// Selects the report: 1 month detail, 2 yearly items, 3 payment list, 4 payslips, 5
