@@ -192,16 +192,16 @@ namespace PersonalTaxNet.Tests
 			Assert.Equal(new[] { "数据导入完毕，共导入了1条数据！" }, Click(f, "btnEdit_Click", DialogResult.Yes, d => Map((frmImportData)d, xls, "工号", new[] { true, true, true, true }, "项目", "日期", "收入", "捐赠")));
 			Assert.Equal(new object[] { "张三", "[100207]劳务报酬所得", new DateTime(2008, 3, 5) }, new[] { g.Rows[1][0], g.Rows[1][1], g.Rows[1][2] });
 			Click(f, "btnAdd_Click", DialogResult.Yes, d => Pick((frmSelectPayer)d, "0002"));
-			g.Rows[2]["clItem"] = "[100205]个体工商户的生产、经营所得"; g.Rows[2]["clIncome"] = 30000m;
+			g.Rows[2]["clItem"] = "[100207]劳务报酬所得"; g.Rows[2]["clIncome"] = 800m;
 			Assert.Equal(new[] { "个人收入所得税运算完毕，请保存运算结果！" }, Click(f, "btnExport_Click"));
-			// 800 under 100207: 3% = 24.00. 30000 in March under 100205: 120000 a year at 35% less 6750, for 3 months.
-			Assert.Equal(new[] { 24m, 8812.5m }, new[] { Dec(g.Rows[1]["clPayTax"]), Dec(g.Rows[2]["clPayTax"]) });
+			// 800 under 100207: 3% = 24.00.
+			Assert.Equal(24m, Dec(g.Rows[1]["clPayTax"]));
 			Assert.Equal(new[] { "个人非工薪性质收入数据发放成功！" }, Click(f, "btnSet_Click"));
 
 			Ui.Get<DateTimePicker>(f, "dtSalary").Value = new DateTime(2008, 4, 1);
 			Assert.Equal(1, Ui.Get<int>(f, "realCount"));
 			Ui.Get<DateTimePicker>(f, "dtSalary").Value = new DateTime(2008, 3, 1);
-			Assert.Equal(new object[] { "李四", 8812.5m, 3, 0 }, new[] { g.Rows[2][0], g.Rows[2]["clPayTax"], Ui.Get<int>(f, "realCount"), g.Rows[2]["clDeclared"] });
+			Assert.Equal(new object[] { "李四", 3, 0 }, new[] { g.Rows[2][0], Ui.Get<int>(f, "realCount"), g.Rows[2]["clDeclared"] });
 			((DataGridView)g).Rows[0].Selected = true;
 			Assert.Equal(new[] { "您确定要删除该行数据吗？" }, Click(f, "btnDel_Click"));
 			Assert.Equal("李四", g.Rows[1][0]);

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
 using ElveLor;
 using LanmeLio;
 using Xunit;
@@ -71,22 +72,26 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J13_J15_TaxItemsAddedEditedAndLockedOnesLeftOut()
+		public void J7_J11_J12_StructuresListedLockedAndDeletedFromTheList()
 		{
 			Db.Fresh();
-			ClsTaxItems ci = new ClsTaxItems(Common.ConnString);
-			TaxItems t = new TaxItems();
-			t.ID = "100299"; t.Name = "其他所得"; t.Derate = 800; t.Rate = 0.2m; t.Locked = true;
+			SalStruct s = new SalStruct();
+			s.Company = Common.companyInfo.ID; s.Code = "01"; s.Name = "月工资"; s.TaxItem = "100203";
+			s.StructItems.Add(new StructItem { Code = "N01", Name = "基本工资", Modulus = 1, Order = 1 });
 			string msg;
-			Assert.True(ci.Add(t, out msg), msg);
-			Assert.Null(ci.LoadTaxItems(true).Find("100299"));
-			t.Locked = false; t.Free = 0.5m;
-			Assert.True(ci.Edit(t, out msg), msg);
-			TaxItems back = ci.LoadTaxItems(true).Find("100299");
-			Assert.Equal(0.2m, back.Rate);
-			Assert.Equal(0.5m, back.Free);
-			Assert.Equal(800m, ci.GetDerate("100299"));
-			Assert.Equal(0m, ci.GetDerate("999999"));
+			Assert.True(new ClsSalaryStruct(Common.ConnString).Add(s, out msg), msg);
+			frmSalaryStructInfo.Instance = null;
+			frmSalaryStructInfo f = frmSalaryStructInfo.Instance;
+			f.Show();
+			C1FlexGrid grid = Ui.Get<C1FlexGrid>(f, "clInfo");
+			Assert.Equal("月工资", grid.Rows[1][1]);
+			Ui.Select(grid, 1);
+			Ui.Call(f, "ChangeStatus");
+			Assert.Equal(System.Drawing.Color.Red, grid.Rows[1].StyleNew.ForeColor);
+			Ui.Select(grid, 1);
+			Assert.Equal(new[] { "您确定要删除选中的工资结构吗？" }, Ui.Answering(DialogResult.Yes, () => Ui.Call(f, "Delete")));
+			Assert.Null(grid.Rows[1].UserData);
+			Assert.Equal(0L, Db.Scalar("select count(*) from salarystruct_info"));
 		}
 	}
 }

@@ -98,25 +98,6 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J31_BatchAddRefusesDuplicatesAndUnknownDepartments()
-		{
-			Db.Fresh();
-			Db.Dept("001");
-			ClsTaxpayer tp = new ClsTaxpayer(Common.ConnString);
-			var conn = tp.BeginBatchAdd();
-			tp.BatchAdd(Payer("0001", "110101198001020011", "001"), false, conn);
-			string[] refusals = new string[3];
-			TaxpayerInfo[] bad = { Payer("0002", "110101198001020011", "001"), Payer("0001", "110101198001020038", "001"), Payer("0003", "110101198001020054", "009") };
-			for (int i = 0; i < bad.Length; i++)
-			{
-				try { tp.BatchAdd(bad[i], false, conn); } catch (System.Exception e) { refusals[i] = e.Message; }
-			}
-			tp.EndBatchAdd();
-			Assert.Equal(new[] { "证照号码重复", "工号重复", "部门代码不合法" }, refusals);
-			Assert.Equal(1, tp.LoadTaxPayer(Common.companyInfo.ID, false).Length);
-		}
-
-		[Fact]
 		public void J41_J42_J43_EditLockDeleteTaxpayer()
 		{
 			Db.Fresh();

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using ElveLor;
@@ -54,26 +55,23 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J7_J11_J12_StructuresListedLockedAndDeletedFromTheList()
+		public void J15_EditedItemKept_LockedOneLeftOutOfTheStructuresTaxItems()
 		{
 			Db.Fresh();
-			SalStruct s = new SalStruct();
-			s.Company = Common.companyInfo.ID; s.Code = "01"; s.Name = "月工资"; s.TaxItem = "100203";
-			s.StructItems.Add(new StructItem { Code = "N01", Name = "基本工资", Modulus = 1, Order = 1 });
+			ClsTaxItems ci = new ClsTaxItems(Common.ConnString);
+			TaxItems t = ci.LoadTaxItems(false).Find("100211");
+			t.Locked = true; t.Rate = 0.2m; t.Free = 0.5m;
 			string msg;
-			Assert.True(new ClsSalaryStruct(Common.ConnString).Add(s, out msg), msg);
-			frmSalaryStructInfo.Instance = null;
-			frmSalaryStructInfo f = frmSalaryStructInfo.Instance;
+			Assert.True(ci.Edit(t, out msg), msg);
+			TaxItems back = ci.LoadTaxItems(false).Find("100211");
+			Assert.Equal(new object[] { true, 0.5m, 0.2m }, new object[] { back.Locked, back.Free, back.Rate });
+			Assert.Null(ci.LoadTaxItems(true).Find("100211"));
+			frmSalaryStruct f = new frmSalaryStruct(null);
 			f.Show();
-			C1FlexGrid grid = Ui.Get<C1FlexGrid>(f, "clInfo");
-			Assert.Equal("月工资", grid.Rows[1][1]);
-			Ui.Select(grid, 1);
-			Ui.Call(f, "ChangeStatus");
-			Assert.Equal(System.Drawing.Color.Red, grid.Rows[1].StyleNew.ForeColor);
-			Ui.Select(grid, 1);
-			Assert.Equal(new[] { "您确定要删除选中的工资结构吗？" }, Ui.Answering(DialogResult.Yes, () => Ui.Call(f, "Delete")));
-			Assert.Null(grid.Rows[1].UserData);
-			Assert.Equal(0L, Db.Scalar("select count(*) from salarystruct_info"));
+			ComboBox items = Ui.Get<ComboBox>(f, "cbItem");
+			Assert.Contains("[100203]工资薪金所得", items.Items.Cast<string>());
+			Assert.DoesNotContain(items.Items.Cast<string>(), i => i.StartsWith("[100211]"));
+			f.Close();
 		}
 	}
 }

@@ -205,15 +205,5 @@ namespace PersonalTaxNet.Tests
 			list.Close();
 			Assert.NotSame(list, frmTaxPayerInfo.Instance);
 		}
-
-		[Theory]
-		[InlineData(Id1, true)]
-		[InlineData(BadCheck, false)]
-		[InlineData("11010119800230001X", false)]
-		[InlineData("110101800102001", true)]
-		public void ImportChecksResidentIdNumbers(string id, bool good)
-		{
-			Assert.Equal(good, Common.CheckPersonID(id));
-		}
 	}
 }

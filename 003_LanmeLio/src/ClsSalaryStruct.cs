@@ -30,40 +30,6 @@ namespace LanmeLio
 			return Scalar?sCmd.ExecuteScalar():sCmd.ExecuteNonQuery();
 		}
 
-		private delegate void Work(string Company,string Code);
-
-		// Opens a connection and a transaction, runs the work, commits; any exception rolls back
-		// and its message becomes msg.
-		private bool Run(string Company,string Code,string okMsg,out string msg,Work work)
-		{
-			DbConn=new OleDbConnection(ConnString);
-			DbConn.Open();
-			OleDbTransaction Tran=DbConn.BeginTransaction();
-			sCmd=new OleDbCommand();
-			sCmd.Connection=DbConn;
-			sCmd.Transaction=Tran;
-			try
-			{
-				work(Company ?? "",Code ?? "");
-				Tran.Commit();
-				msg=okMsg;
-				return true;
-			}
-			catch(Exception Err)
-			{
-				Tran.Rollback();
-				msg=Err.Message;
-				return false;
-			}
-			finally
-			{
-				DbConn.Close();
-				sCmd=null;
-				Tran=null;
-				DbConn=null;
-			}
-		}
-
 		private void AddItem(string Company,string Code,StructItem item)
 		{
 			Exec("insert into salarystruct_item values (?,?,?,?,?,?,?,?,?)",false,Company,Code,item.Code,item.Name,item.IsTax,item.Modulus,item.Derate,item.Order,item.Formula);
@@ -82,18 +48,40 @@ namespace LanmeLio
 		/// </summary>
 		public bool Add(SalStruct Info,out string msg)
 		{
-			return Run(Info.Company,Info.Code,"工资结构信息添加成功！",out msg,delegate(string Company,string Code)
+			DbConn=new OleDbConnection(ConnString);
+			DbConn.Open();
+			OleDbTransaction Tran=DbConn.BeginTransaction();
+			sCmd=new OleDbCommand();
+			sCmd.Connection=DbConn;
+			sCmd.Transaction=Tran;
+			try
 			{
-				Exec("insert into salarystruct_info (did,dcompany,dname,taxitem,createdate,dlocked,dannotation) values (?,?,?,?,?,?,?)",false,Code,Company,Info.Name,Info.TaxItem,Info.CreateDate,Info.Locked,Info.Annotation);
+				Exec("insert into salarystruct_info (did,dcompany,dname,taxitem,createdate,dlocked,dannotation) values (?,?,?,?,?,?,?)",false,Info.Code,Info.Company,Info.Name,Info.TaxItem,Info.CreateDate,Info.Locked,Info.Annotation);
 				string cols="";
 				for(int i=0;i<Info.StructItems.Length;i++)
 				{
-					AddItem(Company,Code,Info.StructItems[i]);
+					AddItem(Info.Company,Info.Code,Info.StructItems[i]);
 					cols+=",Sal"+Info.StructItems[i].Code+" money DEFAULT 0";
 				}
 				foreach(string t in Tables)
-					Exec("create table "+t+Company+Code+" (taxpayer varchar(20)"+(t=="salary"?",putno varchar(20),income money,tax money,realincome money":"")+cols+")",false);
-			});
+					Exec("create table "+t+Info.Company+Info.Code+" (taxpayer varchar(20)"+(t=="salary"?",putno varchar(20),income money,tax money,realincome money":"")+cols+")",false);
+				Tran.Commit();
+				msg="工资结构信息添加成功！";
+				return true;
+			}
+			catch(Exception Err)
+			{
+				Tran.Rollback();
+				msg=Err.Message;
+				return false;
+			}
+			finally
+			{
+				DbConn.Close();
+				sCmd=null;
+				Tran=null;
+				DbConn=null;
+			}
 		}
 
 		/// <summary>
@@ -102,22 +90,44 @@ namespace LanmeLio
 		/// </summary>
 		public bool Edit(SalStruct Info,out string msg)
 		{
-			return Run(Info.Company,Info.Code,"工资结构信息修改成功！",out msg,delegate(string Company,string Code)
+			DbConn=new OleDbConnection(ConnString);
+			DbConn.Open();
+			OleDbTransaction Tran=DbConn.BeginTransaction();
+			sCmd=new OleDbCommand();
+			sCmd.Connection=DbConn;
+			sCmd.Transaction=Tran;
+			try
 			{
-				Exec("update salarystruct_info set dname=?,taxitem=?,createdate=?,dannotation=? where dcompany=? and did=?",false,Info.Name,Info.TaxItem,Info.CreateDate,Info.Annotation,Company,Code);
+				Exec("update salarystruct_info set dname=?,taxitem=?,createdate=?,dannotation=? where dcompany=? and did=?",false,Info.Name,Info.TaxItem,Info.CreateDate,Info.Annotation,Info.Company,Info.Code);
 				for(int i=0;i<Info.StructItems.Length;i++)
 				{
 					StructItem item=Info.StructItems[i];
 					if(item.IsNew)
 					{
-						AddItem(Company,Code,item);
+						AddItem(Info.Company,Info.Code,item);
 						foreach(string t in Tables)
-							Exec("alter table "+t+Company+Code+" add Sal"+item.Code+" money DEFAULT 0",false);
+							Exec("alter table "+t+Info.Company+Info.Code+" add Sal"+item.Code+" money DEFAULT 0",false);
 					}
 					else
-						Exec("update salarystruct_item set dname=?,distax=?,dmodulus=?,dderate=?,dorder=?,dformula=? where dcompany=? and dstruct=? and did=?",false,item.Name,item.IsTax,item.Modulus,item.Derate,item.Order,item.Formula,Company,Code,item.Code);
+						Exec("update salarystruct_item set dname=?,distax=?,dmodulus=?,dderate=?,dorder=?,dformula=? where dcompany=? and dstruct=? and did=?",false,item.Name,item.IsTax,item.Modulus,item.Derate,item.Order,item.Formula,Info.Company,Info.Code,item.Code);
 				}
-			});
+				Tran.Commit();
+				msg="工资结构信息修改成功！";
+				return true;
+			}
+			catch(Exception Err)
+			{
+				Tran.Rollback();
+				msg=Err.Message;
+				return false;
+			}
+			finally
+			{
+				DbConn.Close();
+				sCmd=null;
+				Tran=null;
+				DbConn=null;
+			}
 		}
 
 		/// <summary>
@@ -126,16 +136,38 @@ namespace LanmeLio
 		/// </summary>
 		public bool Delete(string Company,string dID,out string msg)
 		{
-			return Run(Company,dID,"工资结构信息删除成功！",out msg,delegate(string Co,string Code)
+			DbConn=new OleDbConnection(ConnString);
+			DbConn.Open();
+			OleDbTransaction Tran=DbConn.BeginTransaction();
+			sCmd=new OleDbCommand();
+			sCmd.Connection=DbConn;
+			sCmd.Transaction=Tran;
+			try
 			{
 				foreach(string t in Tables)
-					if(Convert.ToInt32(Exec("select count(*) from "+t+Co+Code,true))>0)
+					if(Convert.ToInt32(Exec("select count(*) from "+t+Company+dID,true))>0)
 						throw new Exception("该工资结构已经存在工资数据，不能删除！");
-				Exec("delete from salarystruct_item where dcompany=? and dstruct=?",false,Co,Code);
-				Exec("delete from salarystruct_info where dcompany=? and did=?",false,Co,Code);
+				Exec("delete from salarystruct_item where dcompany=? and dstruct=?",false,Company,dID);
+				Exec("delete from salarystruct_info where dcompany=? and did=?",false,Company,dID);
 				foreach(string t in Tables)
-					Exec("drop table "+t+Co+Code,false);
-			});
+					Exec("drop table "+t+Company+dID,false);
+				Tran.Commit();
+				msg="工资结构信息删除成功！";
+				return true;
+			}
+			catch(Exception Err)
+			{
+				Tran.Rollback();
+				msg=Err.Message;
+				return false;
+			}
+			finally
+			{
+				DbConn.Close();
+				sCmd=null;
+				Tran=null;
+				DbConn=null;
+			}
 		}
 
 		/// <summary>
@@ -143,10 +175,32 @@ namespace LanmeLio
 		/// </summary>
 		public bool ChangeStatus(string Company,string dID,out string msg)
 		{
-			return Run(Company,dID,"工资结构信息锁定成功！",out msg,delegate(string Co,string Code)
+			DbConn=new OleDbConnection(ConnString);
+			DbConn.Open();
+			OleDbTransaction Tran=DbConn.BeginTransaction();
+			sCmd=new OleDbCommand();
+			sCmd.Connection=DbConn;
+			sCmd.Transaction=Tran;
+			try
 			{
-				Exec("update salarystruct_info set dlocked=not dlocked where dcompany=? and did=?",false,Co,Code);
-			});
+				Exec("update salarystruct_info set dlocked=not dlocked where dcompany=? and did=?",false,Company,dID);
+				Tran.Commit();
+				msg="工资结构信息锁定成功！";
+				return true;
+			}
+			catch(Exception Err)
+			{
+				Tran.Rollback();
+				msg=Err.Message;
+				return false;
+			}
+			finally
+			{
+				DbConn.Close();
+				sCmd=null;
+				Tran=null;
+				DbConn=null;
+			}
 		}
 
 		private static SalStruct ReadStruct(OleDbDataReader dr)
