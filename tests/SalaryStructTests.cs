@@ -34,6 +34,7 @@ namespace PersonalTaxNet.Tests
 			Assert.Equal(7, s.StructItems.Length);
 			Assert.Equal("N06", s.StructItems[6].Code);
 			Assert.Equal(6, s.StructItems.Order("SalYLJ"));
+			Assert.Equal(0, s.StructItems.Order("SalN99"));
 			Assert.False(s.StructItems[6].IsNew);
 			Assert.Equal(0L, Db.Scalar("select count(SalN06) from fixsalary0101"));
 			Assert.Empty(cs.GetSalaryStructInfo(Common.companyInfo.ID, "", false).StructItems);

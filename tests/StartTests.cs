@@ -51,6 +51,7 @@ namespace PersonalTaxNet.Tests
 			Assert.False(sys.NeedCreateTable("WebDeclare_Detail"));
 			Assert.False(sys.NeedCreateTable("foreigner_info"));
 			Assert.True(sys.NeedCreateTable("no_such_table"));
+			Assert.True(new ClsSystem("Data Source=" + System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no_such_dir", "x.db")).NeedCreateTable("WebDeclare_Detail"));
 			Assert.Equal(2000m, System.Convert.ToDecimal(Db.Scalar("select dderate from taxitem_info where did='100203'")));
 			Assert.Equal(0L, Db.Scalar("select count(*) from other_tax_put_list where paiedtax is not null"));
 			Assert.Equal(0L, Db.Scalar("select count(*) from websend_list where type is not null"));
@@ -69,6 +70,11 @@ namespace PersonalTaxNet.Tests
 			other.Name = "新单位";
 			Assert.True(sys.SaveCompanyInfo(other));
 			Assert.Equal("02", sys.GetCompanyInfo("新单位").ID);
+			Db.Scalar("update company_info set co_code='03' where co_code='02'");
+			CompanyInfo third = new CompanyInfo();
+			third.Name = "第三单位";
+			Assert.True(sys.SaveCompanyInfo(third));
+			Assert.Equal("04", sys.GetCompanyInfo("第三单位").ID);
 			Assert.Null(sys.GetCompanyInfo("无此单位"));
 
 			SysConfig cfg = sys.GetSysConfig(co.ID);
@@ -169,6 +175,14 @@ namespace PersonalTaxNet.Tests
 			Assert.True(fr.Save("P1234", f, out msg), msg);
 			ForeignerInfo back = fr.GetForeignerInfo(Common.companyInfo.ID, "P5678");
 			Assert.Equal(12000m, back.MSalarysIn);
+			Assert.Equal(new System.DateTime(1970, 5, 6), back.FBirthday);
+			Assert.Equal(3, fr.LoadForeigners(Common.companyInfo.ID)[0].FNationality);
+			Assert.Equal(new System.DateTime(1970, 5, 6), fr.LoadForeigners(Common.companyInfo.ID)[0].FBirthday);
+			Assert.Equal(12000m, fr.LoadForeigners(Common.companyInfo.ID)[0].MSalarysIn);
+			Db.Scalar("insert into foreigner_info (taxpayerid, fidnum, fname) values ('" + Common.companyInfo.ID + "', 'P9', '琼斯')");
+			Assert.Equal("琼斯", fr.LoadForeigners(Common.companyInfo.ID)[1].FName);
+			Assert.Equal(0m, fr.GetForeignerInfo(Common.companyInfo.ID, "P9").MSalarysIn);
+			Db.Scalar("delete from foreigner_info where fidnum='P9'");
 			Assert.Equal(1, fr.LoadForeigners(Common.companyInfo.ID).Length);
 			Assert.True(fr.Delete(Common.companyInfo.ID, "P5678", out msg), msg);
 			Assert.Equal(0, fr.LoadForeigners(Common.companyInfo.ID).Length);

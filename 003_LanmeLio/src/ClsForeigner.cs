@@ -166,8 +166,8 @@ namespace LanmeLio
 		/// <returns>返回外籍人员信息</returns>
 		public ForeignerInfo SetValue(DataRow row)
 		{
-			// Any cast failure, such as a DBNull date or amount, makes this return null instead of
-			// throwing. LoadForeigners then adds that null to the collection.
+			// A DBNull date or amount reads as its default; any other cast failure makes this
+			// return null instead of throwing.
 			if (row == null)
 				return null;
 			try
@@ -177,34 +177,34 @@ namespace LanmeLio
 				Info.FIDNum = row["FIDNum"].ToString();
 				Info.FName = row["FName"].ToString();
 				Info.FFName = row["FFName"].ToString();
-				Info.FNationality = (int)row["FNationality"];
+				Info.FNationality = (row["FNationality"] as int?).GetValueOrDefault();
 				Info.FSexy = row["FSexy"].ToString();
 				Info.FBPlace = row["FBPlace"].ToString();
 				Info.FFBPlace = row["FFBPlace"].ToString();
-				Info.FBirthday = (DateTime)row["FBirthday"];
+				Info.FBirthday = (row["FBirthday"] as DateTime?).GetValueOrDefault();
 				Info.FAddress = row["FAddress"].ToString();
 				Info.FFAddress = row["FFAddress"].ToString();
 				Info.FComName = row["FComName"].ToString();
 				Info.FComAds = row["FComAds"].ToString();
 				Info.FFComAds = row["FFComAds"].ToString();
 				Info.FDuty = row["FDuty"].ToString();
-				Info.Duration = (DateTime)row["Duration"];
-				Info.DArrived = (DateTime)row["DArrived"];
-				Info.DDeparture = (DateTime)row["DDeparture"];
+				Info.Duration = (row["Duration"] as DateTime?).GetValueOrDefault();
+				Info.DArrived = (row["DArrived"] as DateTime?).GetValueOrDefault();
+				Info.DDeparture = (row["DDeparture"] as DateTime?).GetValueOrDefault();
 				Info.PStaying = row["PStaying"].ToString();
 				Info.Address = row["Address"].ToString();
 				Info.Post2 = row["Post2"].ToString();
 				Info.Tel2 = row["Tel2"].ToString();
 				Info.Mobile = row["Mobile"].ToString();
-				Info.MSalarysIn = (decimal)row["MSalarysIn"];
-				Info.MSalarysOut = (decimal)row["MSalarysOut"];
-				Info.AllowancesIn = (decimal)row["AllowancesIn"];
-				Info.AllowancesOut = (decimal)row["AllowancesOut"];
-				Info.BonusIn = (decimal)row["BonusIn"];
-				Info.BonusOut = (decimal)row["BonusOut"];
-				Info.OIncomeIn = (decimal)row["OIncomeIn"];
-				Info.OIncomeOut = (decimal)row["OIncomeOut"];
-				Info.TaxBeared = (decimal)row["TaxBeared"];
+				Info.MSalarysIn = (row["MSalarysIn"] as decimal?).GetValueOrDefault();
+				Info.MSalarysOut = (row["MSalarysOut"] as decimal?).GetValueOrDefault();
+				Info.AllowancesIn = (row["AllowancesIn"] as decimal?).GetValueOrDefault();
+				Info.AllowancesOut = (row["AllowancesOut"] as decimal?).GetValueOrDefault();
+				Info.BonusIn = (row["BonusIn"] as decimal?).GetValueOrDefault();
+				Info.BonusOut = (row["BonusOut"] as decimal?).GetValueOrDefault();
+				Info.OIncomeIn = (row["OIncomeIn"] as decimal?).GetValueOrDefault();
+				Info.OIncomeOut = (row["OIncomeOut"] as decimal?).GetValueOrDefault();
+				Info.TaxBeared = (row["TaxBeared"] as decimal?).GetValueOrDefault();
 				Info.Hwjzqk = row["Hwjzqk"].ToString();
 				Info.Syxd = row["Syxd"].ToString();
 				Info.FAnnotation = row["FAnnotation"].ToString();
@@ -248,37 +248,36 @@ namespace LanmeLio
 					Info.FIDNum = dr["FIDNum"].ToString();
 					Info.FName = dr["FName"].ToString();
 					Info.FFName = dr["FFName"].ToString();
-					// Dates are parsed from their string form using the current culture. Amounts
-					// and nationality are cast directly, so a null in any of these throws, and the
-					// exception is rethrown with only its message.
-					Info.FNationality =(int)dr["FNationality"];
+					// A null date, amount or nationality reads as its default; other failures are
+					// rethrown with only their message.
+					Info.FNationality =(dr["FNationality"] as int?).GetValueOrDefault();
 					Info.FSexy = dr["FSexy"].ToString();
 					Info.FBPlace = dr["FBPlace"].ToString();
 					Info.FFBPlace = dr["FFBPlace"].ToString();
-					Info.FBirthday =  DateTime.Parse( dr["FBirthday"].ToString());
+					Info.FBirthday =  (dr["FBirthday"] as DateTime?).GetValueOrDefault();
 					Info.FAddress = dr["FAddress"].ToString();
 					Info.FFAddress = dr["FFAddress"].ToString();
 					Info.FComName = dr["FComName"].ToString();
 					Info.FComAds = dr["FComAds"].ToString();
 					Info.FFComAds = dr["FFComAds"].ToString();
 					Info.FDuty = dr["FDuty"].ToString();
-					Info.Duration =  DateTime.Parse(dr["Duration"].ToString());
-					Info.DArrived =  DateTime.Parse(dr["DArrived"].ToString());
-					Info.DDeparture =  DateTime.Parse(dr["DDeparture"].ToString());
+					Info.Duration =  (dr["Duration"] as DateTime?).GetValueOrDefault();
+					Info.DArrived =  (dr["DArrived"] as DateTime?).GetValueOrDefault();
+					Info.DDeparture =  (dr["DDeparture"] as DateTime?).GetValueOrDefault();
 					Info.PStaying = dr["PStaying"].ToString();
 					Info.Address = dr["Address"].ToString();
 					Info.Post2 = dr["Post2"].ToString();
 					Info.Tel2 = dr["Tel2"].ToString();
 					Info.Mobile = dr["Mobile"].ToString();
-					Info.MSalarysIn = (decimal)dr["MSalarysIn"];
-					Info.MSalarysOut = (decimal)dr["MSalarysOut"];
-					Info.AllowancesIn = (decimal)dr["AllowancesIn"];
-					Info.AllowancesOut = (decimal)dr["AllowancesOut"];
-					Info.BonusIn = (decimal)dr["BonusIn"];
-					Info.BonusOut = (decimal)dr["BonusOut"];
-					Info.OIncomeIn = (decimal)dr["OIncomeIn"];
-					Info.OIncomeOut = (decimal)dr["OIncomeOut"];
-					Info.TaxBeared = (decimal)dr["TaxBeared"];
+					Info.MSalarysIn = (dr["MSalarysIn"] as decimal?).GetValueOrDefault();
+					Info.MSalarysOut = (dr["MSalarysOut"] as decimal?).GetValueOrDefault();
+					Info.AllowancesIn = (dr["AllowancesIn"] as decimal?).GetValueOrDefault();
+					Info.AllowancesOut = (dr["AllowancesOut"] as decimal?).GetValueOrDefault();
+					Info.BonusIn = (dr["BonusIn"] as decimal?).GetValueOrDefault();
+					Info.BonusOut = (dr["BonusOut"] as decimal?).GetValueOrDefault();
+					Info.OIncomeIn = (dr["OIncomeIn"] as decimal?).GetValueOrDefault();
+					Info.OIncomeOut = (dr["OIncomeOut"] as decimal?).GetValueOrDefault();
+					Info.TaxBeared = (dr["TaxBeared"] as decimal?).GetValueOrDefault();
 					Info.Hwjzqk = dr["Hwjzqk"].ToString();
 					Info.Syxd = dr["Syxd"].ToString();
 					Info.FAnnotation = dr["FAnnotation"].ToString();

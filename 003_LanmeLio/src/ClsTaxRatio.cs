@@ -51,11 +51,16 @@ namespace LanmeLio
 					// Each bracket replaces the whole set, so brackets left out of taxRatios are
 					// lost; the row relies on column order: taxitem, payways, order, min, max,
 					// rate, deduct.
-					strsql = "insert into taxratio_info values (?,?," + taxRatios[i].Order + "," + taxRatios[i].MinIncome + "," + taxRatios[i].MaxIncome + "," + taxRatios[i].Cess + "," + taxRatios[i].Deduct + ")";
+					strsql = "insert into taxratio_info values (?,?,?,?,?,?,?)";
 					sCmd.CommandText = strsql;
 					sCmd.Parameters.Clear();
 					sCmd.Parameters.AddWithValue("@taxitem", (object)taxItem ?? DBNull.Value);
 					sCmd.Parameters.AddWithValue("@payways", (object)payWays ?? DBNull.Value);
+					sCmd.Parameters.AddWithValue("@order", taxRatios[i].Order);
+					sCmd.Parameters.AddWithValue("@min", taxRatios[i].MinIncome);
+					sCmd.Parameters.AddWithValue("@max", taxRatios[i].MaxIncome);
+					sCmd.Parameters.AddWithValue("@rate", taxRatios[i].Cess);
+					sCmd.Parameters.AddWithValue("@deduct", taxRatios[i].Deduct);
 					sCmd.ExecuteNonQuery();
 				}
 				t.Commit();

@@ -141,7 +141,12 @@ namespace ElveLor
 				if (tbCompanyInfo.Select("co_code='"+Info.ID+"'").Length==0)
 				{
 					PMRow=tbCompanyInfo.NewRow();
-					Info.ID=(tbCompanyInfo.Rows.Count+1).ToString("00");
+					int n=tbCompanyInfo.Rows.Count;
+					do
+					{
+						Info.ID=(++n).ToString("00");
+					}
+					while (tbCompanyInfo.Select("co_code='"+Info.ID+"'").Length>0);
 				}
 				else
 				{
@@ -391,7 +396,7 @@ namespace ElveLor
 			}
 			catch
 			{
-				return false;
+				return true;
 			}
 			finally
 			{

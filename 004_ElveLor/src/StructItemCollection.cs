@@ -31,7 +31,7 @@ namespace ElveLor
 
 		/// <summary>
 		/// ItemCode must already carry the "Sal" prefix; the match is case-sensitive and the first
-		/// hit wins.
+		/// hit wins. A code that matches no item gives 0.
 		/// </summary>
 		public int Order(string ItemCode)
 		{
@@ -43,7 +43,7 @@ namespace ElveLor
 					break;
 				}
 			}
-			return ((StructItem)List[i]).Order;
+			return i<List.Count ? ((StructItem)List[i]).Order : 0;
 		}
 
 
