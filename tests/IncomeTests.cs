@@ -167,7 +167,10 @@ namespace PersonalTaxNet.Tests
 			C1FlexGrid g = Ui.Get<C1FlexGrid>(f, "clSalary");
 			Assert.Equal(new[] { "数据导入完毕！" }, Click(f, "btnExport_Click", DialogResult.Yes, d => Map((frmImportData)d, xls, "工号", new[] { true, false }, "奖金")));
 			Assert.Equal(new[] { 12000m, 6000.01m }, new[] { Dec(g.Rows[1]["clIncome"]), Dec(g.Rows[2]["clIncome"]) });
+			Assert.Equal(new[] { "数据已被修改，请先进行运算再保存！" }, Click(f, "btnImport_Click"));
+			Click(f, "btnDel_Click");
 
+			// A range filled after the calculation needs another one before saving.
 			g.CurrentCell = ((DataGridView)g).Rows[0].Cells[3];
 			Click(f, "btnSet_Click", DialogResult.Yes, d =>
 			{
@@ -175,7 +178,8 @@ namespace PersonalTaxNet.Tests
 				Ui.Get<Button>(d, "btnOK").PerformClick();
 			});
 			Assert.Equal(new object[] { 6, 6 }, new[] { g.Rows[1]["clYear"], g.Rows[2]["clYear"] });
-			f.Close();
+			Assert.Equal(new[] { "数据已被修改，请先进行运算再保存！" }, Click(f, "btnImport_Click"));
+			Ui.Answering(DialogResult.Yes, f.Close);
 		}
 
 		[Fact]
@@ -191,6 +195,7 @@ namespace PersonalTaxNet.Tests
 			C1FlexGrid g = Ui.Get<C1FlexGrid>(f, "clSalary");
 			Assert.Equal(new[] { "数据导入完毕，共导入了1条数据！" }, Click(f, "btnEdit_Click", DialogResult.Yes, d => Map((frmImportData)d, xls, "工号", new[] { true, true, true, true }, "项目", "日期", "收入", "捐赠")));
 			Assert.Equal(new object[] { "张三", "[100207]劳务报酬所得", new DateTime(2008, 3, 5) }, new[] { g.Rows[1][0], g.Rows[1][1], g.Rows[1][2] });
+			Assert.Equal(new[] { "数据已被修改，请先进行运算再保存！" }, Click(f, "btnSet_Click"));
 			Click(f, "btnAdd_Click", DialogResult.Yes, d => Pick((frmSelectPayer)d, "0002"));
 			g.Rows[2]["clItem"] = "[100207]劳务报酬所得"; g.Rows[2]["clIncome"] = 800m;
 			Assert.Equal(new[] { "个人收入所得税运算完毕，请保存运算结果！" }, Click(f, "btnExport_Click"));
@@ -202,12 +207,24 @@ namespace PersonalTaxNet.Tests
 			Assert.Equal(1, Ui.Get<int>(f, "realCount"));
 			Ui.Get<DateTimePicker>(f, "dtSalary").Value = new DateTime(2008, 3, 1);
 			Assert.Equal(new object[] { "李四", 3, 0 }, new[] { g.Rows[2][0], Ui.Get<int>(f, "realCount"), g.Rows[2]["clDeclared"] });
-			((DataGridView)g).Rows[0].Selected = true;
+			// 张三 and a filler row selected: only 张三 goes, and closing warns of the unsaved deletion.
+			((DataGridView)g).Rows[0].Selected = ((DataGridView)g).Rows[2].Selected = true;
 			Assert.Equal(new[] { "您确定要删除该行数据吗？" }, Click(f, "btnDel_Click"));
-			Assert.Equal("李四", g.Rows[1][0]);
+			Assert.Equal(new object[] { "李四", 2 }, new object[] { g.Rows[1][0], Ui.Get<int>(f, "realCount") });
+			Assert.Equal(new[] { "数据已被修改，您是否要放弃修改的内容？" }, Ui.Answering(DialogResult.No, f.Close));
 			Assert.Equal(2L, Db.Scalar("select count(*) from other_tax_put_list"));
 			Click(f, "btnSet_Click");
-			Assert.Equal(1L, Db.Scalar("select count(*) from other_tax_put_list"));
+			Assert.Equal("0002", Db.Scalar("select group_concat(taxpayer) from other_tax_put_list"));
+
+			// A second import counts only its own rows; a month change then asks first, and No keeps the month.
+			Assert.Equal(new[] { "数据导入完毕，共导入了1条数据！" }, Click(f, "btnEdit_Click", DialogResult.Yes, d => Map((frmImportData)d, xls, "工号", new[] { true, true, true, true }, "项目", "日期", "收入", "捐赠")));
+			Assert.Equal(new[] { "数据已被修改，您是否要放弃修改的内容？" }, Ui.Answering(DialogResult.No, () => Ui.Get<DateTimePicker>(f, "dtSalary").Value = new DateTime(2008, 4, 1)));
+			Assert.Equal(new object[] { new DateTime(2008, 3, 1), 3 }, new object[] { Ui.Get<DateTimePicker>(f, "dtSalary").Value, Ui.Get<int>(f, "realCount") });
+			// An import that fails on an unknown item still lets the month change reload the grid.
+			string bad = Ui.Xls(new object[] { "工号", "项目", "日期", "收入", "捐赠" }, new object[] { "0001", "999999", "2008-03-05", 800, "" });
+			Assert.Equal(new[] { "导入数据出错！" }, Click(f, "btnEdit_Click", DialogResult.Yes, d => Map((frmImportData)d, bad, "工号", new[] { true, true, true, true }, "项目", "日期", "收入", "捐赠")));
+			Ui.Answering(DialogResult.Yes, () => Ui.Get<DateTimePicker>(f, "dtSalary").Value = new DateTime(2008, 4, 1));
+			Assert.Equal(1, Ui.Get<int>(f, "realCount"));
 			f.Close();
 		}
 
@@ -224,6 +241,13 @@ namespace PersonalTaxNet.Tests
 				new object[] { "0000000001", "2008", "3", "2008-04-10", "100203", 2, 9000, 4000, 5000, 15, 125, 625, 0, 0, 625 });
 			frmLoadDeclare f = new frmLoadDeclare();
 			f.Show();
+			// A declare date that cannot be read in the second month leaves the old log as it was.
+			Ui.Get<TextBox>(f, "txtPath").Text = Ui.Xls(head,
+				new object[] { "0000000001", "2008", "3", "2008-04-10", "100207", 1, 800, 0, 800, 3, 0, 24, 0, 0, 24 },
+				new object[] { "0000000001", "2008", "4", "不是日期", "100207", 1, 800, 0, 800, 3, 0, 24, 0, 0, 24 });
+			Click(f, "button4_Click");
+			Assert.Contains("数据保存失败！", Click(f, "button1_Click", DialogResult.OK));
+			Assert.Equal("2007-12:99", Db.Scalar("select group_concat(taxyear||'-'||taxmonth||':'||totaltax) from WebSend_List"));
 			Ui.Get<TextBox>(f, "txtPath").Text = xls;
 			Assert.Empty(Click(f, "button4_Click"));
 			Assert.Equal(new object[] { "工资薪金所得", "2008-3", "劳务报酬所得", "2008-4" }, new[] { f.clCollection.Rows[1]["clItemName"], f.clCollection.Rows[1]["clMonth"], f.clCollection.Rows[2]["clItemName"], f.clCollection.Rows[3]["clMonth"] });
@@ -244,7 +268,8 @@ namespace PersonalTaxNet.Tests
 			{
 				DateTime m = new DateTime(2008, month, 1);
 				Wages(m, m.AddDays(month == 2 ? 28 : 0), 1000, 3000, month == 2 ? 1600 : 2000);
-				Ui.Get<DateTimePicker>(f, "dtSalary").Value = m;
+				// February's calculation is not saved, so moving on to March asks first.
+				Assert.Equal(month == 2 ? 0 : 1, Ui.Answering(DialogResult.Yes, () => Ui.Get<DateTimePicker>(f, "dtSalary").Value = m).Count);
 				Click(f, "btnAdd_Click", DialogResult.Yes, d => Pick((frmSelectPayer)d, "0001", "0002"));
 				g.Rows[1]["clIncome"] = g.Rows[2]["clIncome"] = 30000m;
 				g.Rows[1]["clYear"] = 7;

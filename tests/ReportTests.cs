@@ -141,6 +141,21 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
+		public void J36_AReportWhoseSalaryTableCannotBeReadSaysWhy()
+		{
+			Seed();
+			frmMain main = new frmMain();
+			main.Show();
+			Db.Scalar("drop table salary0100");
+			// detail, yearly detail, payment list and payslips
+			foreach (int action in new[] { 1, 2, 3, 4 })
+			{
+				Report(main, action, action == 1 || action == 4 ? 1 : 0);
+				Assert.Contains(Said, t => t.Contains("no such table: salary0100"));
+			}
+		}
+
+		[Fact]
 		public void J37_PrintSetupHidesColumnsAndGivesBackEachWindowsBestWidths()
 		{
 			Seed();
@@ -219,11 +234,12 @@ namespace PersonalTaxNet.Tests
 		}
 
 		static Form Chooser;
+		static System.Collections.Generic.List<string> Said;
 
 		/// <summary>Opens report action from the main window, choosing the put-th payout and the dept-th department.</summary>
 		static frmReport Report(frmMain main, int action, int put = 0, int dept = 0)
 		{
-			Ui.Answering(DialogResult.OK, () => frmReportSelect.Open(main, action), d =>
+			Said = Ui.Answering(DialogResult.OK, () => frmReportSelect.Open(main, action), d =>
 			{
 				Chooser = d;
 				if (put > 0) Ui.Get<ComboBox>(d, "cbPut").SelectedIndex = put;

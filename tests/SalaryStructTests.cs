@@ -27,6 +27,7 @@ namespace PersonalTaxNet.Tests
 			frmSalaryStruct e = new frmSalaryStruct(s);
 			e.Show();
 			Ui.Get<TextBox>(e, "txtItemName").Text = "奖金";
+			Ui.Get<TextBox>(e, "txtDerate").Text = "";
 			Ui.Get<Button>(e, "btnAdd").PerformClick();
 			Assert.Equal(new[] { "工资结构信息修改成功！" }, Ui.Answering(DialogResult.OK, () => Ui.Get<Button>(e, "btnSave").PerformClick()));
 

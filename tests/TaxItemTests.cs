@@ -66,6 +66,20 @@ namespace PersonalTaxNet.Tests
 			TaxItems back = ci.LoadTaxItems(false).Find("100211");
 			Assert.Equal(new object[] { true, 0.5m, 0.2m }, new object[] { back.Locked, back.Free, back.Rate });
 			Assert.Null(ci.LoadTaxItems(true).Find("100211"));
+
+			// Editing from the list needs a selected item: no row, or a padding row, opens nothing.
+			frmTaxitemInfo.Instance = null;
+			frmTaxitemInfo list = frmTaxitemInfo.Instance;
+			list.Show();
+			DataGridView grid = Ui.Get<C1FlexGrid>(list, "clInfo");
+			Form opened = null;
+			grid.CurrentCell = null;
+			Ui.Answering(DialogResult.OK, () => Ui.Call(list, "Edit"), d => { opened = d; d.Close(); });
+			Ui.Select(grid, grid.Rows.Count);
+			Ui.Answering(DialogResult.OK, () => Ui.Call(list, "Edit"), d => { opened = d; d.Close(); });
+			Assert.Null(opened);
+			list.Close();
+
 			frmSalaryStruct f = new frmSalaryStruct(null);
 			f.Show();
 			ComboBox items = Ui.Get<ComboBox>(f, "cbItem");

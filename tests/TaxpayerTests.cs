@@ -165,10 +165,10 @@ namespace PersonalTaxNet.Tests
 			Assert.Equal(new[] { "报表数据导出完毕！" }, texts);
 			DataTable dt = new STExport.ClsExport(Common.companyInfo, "", "", "").ImportData(file, "Sheet1");
 			Assert.Equal("备注", dt.Columns[16].ColumnName);
-			// The rows keep their grid positions: the saved row 1 is left blank.
+			// The rejected rows follow one another; the blank row the export starts from stays last.
 			Assert.Equal(3, dt.Rows.Count);
-			Assert.Equal(new object[] { DBNull.Value, "0003", "证照号码重复", Id1, "0001", "工号重复" },
-				new[] { dt.Rows[0]["工号"], dt.Rows[1]["工号"], dt.Rows[1][0], dt.Rows[1]["身份证号"], dt.Rows[2]["工号"], dt.Rows[2][0] });
+			Assert.Equal(new object[] { "0003", "证照号码重复", Id1, "0001", "工号重复", DBNull.Value },
+				new[] { dt.Rows[0]["工号"], dt.Rows[0][0], dt.Rows[0]["身份证号"], dt.Rows[1]["工号"], dt.Rows[1][0], dt.Rows[2]["工号"] });
 
 			Ui.Get<CheckBox>(frm, "checkBox1").Checked = true;
 			DataGridView v = g;

@@ -433,7 +433,7 @@ namespace PersonalTaxNet
         }
         private void ClearCell()
         {
-            // Clears 11 rows, rows 5 to 15, in columns 0 to 7, the area that the summary rows are
+            // Clears 11 rows, rows 5 to 15, in columns 0 to 8, the area that the summary rows are
             // written into.
             for (int i = 0; i < 11; i++)
             {
@@ -445,6 +445,7 @@ namespace PersonalTaxNet
                 Cell.DoSetCellData(5, 5 + i, null);
                 Cell.DoSetCellData(6, 5 + i, null);
                 Cell.DoSetCellData(7, 5 + i, null);
+                Cell.DoSetCellData(8, 5 + i, null);
             }
         }
 

@@ -393,7 +393,10 @@ namespace PersonalTaxNet
 			LanmeLio.ClsDepartment oDepartmentSetting = new LanmeLio.ClsDepartment(Common.ConnString);
             // Unlike Edit and Delete, this checks neither selection nor UserData; it relies on the
             // lock item being enabled only when clInfo_SelChange saw a department row.
-            oDepartmentSetting.ChangeStatus(Common.companyInfo.ID, ((DepartmentInfo)this.clInfo.Rows.Selected[0].UserData).Code, out sErrMsg);
+            if (!oDepartmentSetting.ChangeStatus(Common.companyInfo.ID, ((DepartmentInfo)this.clInfo.Rows.Selected[0].UserData).Code, out sErrMsg))
+            {
+                Common.MessageBox(sErrMsg, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
 			oDepartmentSetting = null;
 
 			this.LoadDepartments();

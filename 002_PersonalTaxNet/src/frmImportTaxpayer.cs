@@ -376,9 +376,9 @@ namespace PersonalTaxNet
 			//更改自动编号
 			if (Common.sysConfig.AutoID)
 			{
-				// The counter advances by every data row, whether or not it saved; with 50 rows
-				// and 3 failures it still grows by 50.
-				Common.sysConfig.CurrentId += this.clInfo.Rows.Count-1;
+				// The counter advances by the rows saved in this pass, so saving again after
+				// fixing failed rows does not count the earlier ones twice.
+				Common.sysConfig.CurrentId += SucCount;
 			}
 			if (SucCount > 0)
 			{
@@ -415,13 +415,13 @@ namespace PersonalTaxNet
 				switch(e.Col)
 				{
 					case CCID:
-						nInfo.Code	=	this.clInfo.Rows[e.Row][e.Col].ToString();
+						nInfo.Code	=	Convert.ToString(this.clInfo.Rows[e.Row][e.Col]);
 						break;
 					case CCName:
-						nInfo.Name	=	this.clInfo.Rows[e.Row][e.Col].ToString();
+						nInfo.Name	=	Convert.ToString(this.clInfo.Rows[e.Row][e.Col]);
 						break;
 					case CCIDCard:
-						nInfo.IDCard	=	this.clInfo.Rows[e.Row][e.Col].ToString();
+						nInfo.IDCard	=	Convert.ToString(this.clInfo.Rows[e.Row][e.Col]);
 						// Status is recomputed only for ID type 1; a now-valid number sets Status
 						// to 0, but the row stays red until a later save turns it blue.
 						if(1==nInfo.IDType)
@@ -439,16 +439,16 @@ namespace PersonalTaxNet
 						}
 						break;
 					case CCAccount:
-						nInfo.Account	=	this.clInfo.Rows[e.Row][e.Col].ToString();
+						nInfo.Account	=	Convert.ToString(this.clInfo.Rows[e.Row][e.Col]);
 						break;
 					case CCAddress:
-						nInfo.Address	=	this.clInfo.Rows[e.Row][e.Col].ToString();
+						nInfo.Address	=	Convert.ToString(this.clInfo.Rows[e.Row][e.Col]);
 						break;
 					case CCTel:
-						nInfo.Tel	=	this.clInfo.Rows[e.Row][e.Col].ToString();
+						nInfo.Tel	=	Convert.ToString(this.clInfo.Rows[e.Row][e.Col]);
 						break;
 					case CCAnno:
-						nInfo.Annotation	=	this.clInfo.Rows[e.Row][e.Col].ToString();
+						nInfo.Annotation	=	Convert.ToString(this.clInfo.Rows[e.Row][e.Col]);
 						break;
 					// Other columns are display-only, so their edits are not copied back to the
 					// record.
@@ -480,18 +480,20 @@ namespace PersonalTaxNet
 			Common.PBStart(this.clInfo.Rows.Count-1);
 			Cell.Rows	=	1;
 			Cell.Cols	=	this.clInfo.Cols.Count;
+			int r = 0;
 			for(int i=0;i<this.clInfo.Rows.Count;i++)
 			{
 				// Row 0 is always exported so the file keeps the column captions, followed by
-				// every row that was not saved.
+				// every row that was not saved, one after another.
 				if(Color.Blue != this.clInfo.Rows[i].StyleNew.ForeColor || 0 == i)
 				{
-					Cell.DoInsertRow(i, 1);
+					Cell.DoInsertRow(r, 1);
 					//增加内容					
 					for(int j=0;j<this.clInfo.Cols.Count;j++)
 					{
-						Cell.DoSetCellData(j, i, this.clInfo.Rows[i][j]);
+						Cell.DoSetCellData(j, r, this.clInfo.Rows[i][j]);
 					}
+					r++;
 				}				
 				Common.PBStep(i);
 			}

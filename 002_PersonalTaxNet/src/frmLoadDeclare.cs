@@ -227,15 +227,16 @@ namespace PersonalTaxNet
 
         private bool SaveData()
         {
+            ClsSalary salary = new ClsSalary(Common.ConnString);
             try
             {
                 string companyID = Common.companyInfo.Num;
                 ArrayList list = new ArrayList();
                 string[][] _Item = new string[1][];
                 decimal total = 0;
-                ClsSalary salary = new ClsSalary(Common.ConnString);
-                // The company's existing log is deleted before anything is written. A later
-                // exception returns false with that deletion already done.
+                // The company's existing log is deleted before anything is written, in the same
+                // transaction, so a later exception rolls the deletion back.
+                salary.BeginTrans();
                 salary.DeleteDeclareLog(companyID, 0);
                 // Row 0 is the fixed header row.
                 for (int i = 1; i < this.clCollection.Rows.Count; i++)
@@ -260,17 +261,20 @@ namespace PersonalTaxNet
                         }
 
                         // tag[2] goes through DateTime.Parse with the current culture; a value it
-                        // cannot read throws and the method returns false.
+                        // cannot read throws, the log is restored and the method returns false.
                         salary.WebDeclareLog(Common.companyInfo.ID, companyID, tag[0], tag[1], 1, total, DateTime.Parse(tag[2]), _Item, 0, 0);
 
                         total = 0;
                         list.Clear();
                     }
                 }
+                salary.Commit();
                 return true;
             }
-            catch
+            catch (Exception exception)
             {
+                salary.RollBack();
+                Common.ShowError(exception.Message);
                 return false;
             }
 

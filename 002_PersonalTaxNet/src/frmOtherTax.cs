@@ -16,9 +16,10 @@ namespace PersonalTaxNet
         private C1FlexGrid clSalary;
         private IContainer components = null;
         /// <summary>
-        /// 0 means the grid matches the database, 1 means a cell was edited since the last Calc, 2
-        /// means Calc ran but the results are not saved. Save refuses state 1, and closing asks for
-        /// confirmation whenever it is above 0.
+        /// 0 means the grid matches the database, 1 means a cell was edited or a row added since the
+        /// last Calc, 2 means Calc ran or rows were deleted but the results are not saved. Save
+        /// refuses state 1, and closing or changing the month asks for confirmation whenever it is
+        /// above 0.
         /// </summary>
         private int DataChanged = 0;
         private bool HaveError = false;
@@ -39,6 +40,10 @@ namespace PersonalTaxNet
         /// means there is no data.
         /// </summary>
         private int realCount = 0;
+        /// <summary>
+        /// The month whose rows the grid holds, set by LoadData.
+        /// </summary>
+        private DateTime LoadedMonth;
         private ElveLor.TaxItemsCollection taxItems;
 
         /// <summary>
@@ -78,6 +83,7 @@ namespace PersonalTaxNet
                             row.Height = 20;
                         }
                         this.realCount++;
+                        this.DataChanged = 1;
                         row[0] = returnVal[i].Name;
                         // UserData holds the taxpayer. AfterRowColChange treats a row with null
                         // UserData as filler and locks it, and Calc and Save read the taxpayer
@@ -94,6 +100,7 @@ namespace PersonalTaxNet
                     }
                 }
             }
+            payer.Dispose();
             this.OnAdd = false;
         }
 
@@ -107,11 +114,21 @@ namespace PersonalTaxNet
                     if (this.clSalary.Rows.Selected.Count != 0)
                     {
                         // Walks the selection backwards so that removing a row does not shift the
-                        // indices of selected rows still to be removed.
+                        // indices of selected rows still to be removed. Filler rows are left alone.
                         for (int i = this.clSalary.Rows.Selected.Count - 1; i >= 0; i--)
                         {
+                            if (this.clSalary.Rows.Selected[i].Index >= this.realCount)
+                            {
+                                continue;
+                            }
                             this.clSalary.Rows.Remove(this.clSalary.Rows.Selected[i].Index);
                             this.realCount--;
+                            // The remaining rows keep their results, so Save may run without a
+                            // new Calc, but closing warns until it does.
+                            if (this.DataChanged == 0)
+                            {
+                                this.DataChanged = 2;
+                            }
                             // Keeps the grid at least InitRows tall by inserting a blank filler
                             // row at the new end of the data.
                             if (this.InitRows > this.clSalary.Rows.Count)
@@ -524,6 +541,7 @@ namespace PersonalTaxNet
                     if (ds.ConfirmImport)
                     {
                         int count = ds.dt.Rows.Count;
+                        int first = this.realCount;
                         Common.PBStart(count);
                         this.OnAdd = true;
                         for (int i = 0; i < count; i++)
@@ -566,6 +584,7 @@ namespace PersonalTaxNet
                                     row.Height = 20;
                                 }
                                 this.realCount++;
+                                this.DataChanged = 1;
                                 row[0] = infos[0].Name;
                                 row.UserData = infos[0];
                                 for (int j = 3; j < this.clSalary.Cols.Count; j++)
@@ -586,10 +605,7 @@ namespace PersonalTaxNet
                             Common.PBStep(i);
                         }
                         Common.PBEnd();
-                        this.OnAdd = false;
-                        // This count includes rows that were in the grid before the import, not
-                        // only the imported ones.
-                        int num3 = this.realCount - 1;
+                        int num3 = this.realCount - first;
                         Common.MessageBox("数据导入完毕，共导入了" + num3.ToString() + "条数据！");
                     }
                     return;
@@ -600,6 +616,8 @@ namespace PersonalTaxNet
                 }
                 finally
                 {
+                    this.OnAdd = false;
+                    ds.Dispose();
                     Common.PBEnd();
                 }
             }
@@ -609,6 +627,7 @@ namespace PersonalTaxNet
         {
             string str = this.dtSalary.Value.Year.ToString("0000");
             string str2 = this.dtSalary.Value.Month.ToString("00");
+            this.LoadedMonth = this.dtSalary.Value;
             // Setting the count to 1 drops every data and filler row, leaving only the header.
             this.clSalary.Rows.Count = 1;
             STSalary.ClsSalary salary = new STSalary.ClsSalary(Common.ConnString);
@@ -681,6 +700,7 @@ namespace PersonalTaxNet
                     this.clSalary.Cols["clFee"].AllowEditing = true;
                     this.clSalary.Cols["clCost"].AllowEditing = false;
                     this.clSalary.Cols["clLoss"].AllowEditing = false;
+                    this.clSalary.Cols["clPaied"].AllowEditing = false;
                     this.clSalary.Rows[row]["clCost"] = 0;
                     this.clSalary.Rows[row]["clLoss"] = 0;
                 }
@@ -689,6 +709,7 @@ namespace PersonalTaxNet
                     this.clSalary.Cols["clFee"].AllowEditing = true;
                     this.clSalary.Cols["clCost"].AllowEditing = true;
                     this.clSalary.Cols["clLoss"].AllowEditing = false;
+                    this.clSalary.Cols["clPaied"].AllowEditing = false;
                     this.clSalary.Rows[row]["clLoss"] = 0;
                 }
                 else
@@ -696,6 +717,7 @@ namespace PersonalTaxNet
                     this.clSalary.Cols["clFee"].AllowEditing = false;
                     this.clSalary.Cols["clCost"].AllowEditing = false;
                     this.clSalary.Cols["clLoss"].AllowEditing = false;
+                    this.clSalary.Cols["clPaied"].AllowEditing = false;
                     this.clSalary.Rows[row]["clFee"] = 0;
                     this.clSalary.Rows[row]["clCost"] = 0;
                     this.clSalary.Rows[row]["clLoss"] = 0;
@@ -711,8 +733,8 @@ namespace PersonalTaxNet
             int index;
             string taxYear = this.dtSalary.Value.Year.ToString("0000");
             string taxMonth = this.dtSalary.Value.Month.ToString("00");
-            // HaveError and DataChanged are set only by Calc and the grid edit handler. Save
-            // always requires a clean Calc after the last edit.
+            // HaveError is set only by Calc; DataChanged also by edits and by adding, importing or
+            // deleting rows. Save always requires a clean Calc after the last edit or added row.
             if (this.HaveError)
             {
                 Common.ShowError("您输入的收入项目信息存在错误，请更正！");
@@ -856,7 +878,15 @@ namespace PersonalTaxNet
             if (!this.OnAdd)
             {
                 this.OnAdd = true;
-                this.LoadData();
+                // Declining keeps the unsaved rows and puts the month they belong to back.
+                if ((this.DataChanged > 0) && (Common.MessageBox("数据已被修改，您是否要放弃修改的内容？", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No))
+                {
+                    this.dtSalary.Value = this.LoadedMonth;
+                }
+                else
+                {
+                    this.LoadData();
+                }
                 this.OnAdd = false;
             }
         }

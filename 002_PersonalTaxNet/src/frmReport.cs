@@ -352,8 +352,9 @@ namespace PersonalTaxNet
                 }
                 Cell.DoClearSelection();
             }
-            catch
+            catch (Exception ex)
             {
+                Common.ShowError(ex.Message);
             }
             finally
             {
@@ -427,8 +428,9 @@ namespace PersonalTaxNet
                 }
                 Cell.DoClearSelection();
             }
-            catch
+            catch (Exception ex)
             {
+                Common.ShowError(ex.Message);
             }
             finally
             {
@@ -472,8 +474,9 @@ namespace PersonalTaxNet
                 Cell.DoSetCellData(0, 1, "发放日期：" + putDate.ToString("yyyy年MM月dd日"));
                 Cell.DoClearSelection();
             }
-            catch
+            catch (Exception ex)
             {
+                Common.ShowError(ex.Message);
             }
             finally
             {
@@ -560,8 +563,9 @@ namespace PersonalTaxNet
                 Cell.DoRedrawAll();
                 Cell.DoClearSelection();
             }
-            catch
+            catch (Exception ex)
             {
+                Common.ShowError(ex.Message);
             }
             finally
             {
@@ -723,8 +727,9 @@ namespace PersonalTaxNet
                 Cell.DoRedrawAll();
                 Cell.DoClearSelection();
             }
-            catch
+            catch (Exception ex)
             {
+                Common.ShowError(ex.Message);
             }
             finally
             {
@@ -809,8 +814,9 @@ namespace PersonalTaxNet
                 Cell.DoRedrawAll();
                 Cell.DoClearSelection();
             }
-            catch
+            catch (Exception ex)
             {
+                Common.ShowError(ex.Message);
             }
             finally
             {
@@ -878,6 +884,7 @@ namespace PersonalTaxNet
             frmPrintSet.Print = print;
             frmPrintSet.ShowDialog();
             print = frmPrintSet.Print;
+            frmPrintSet.Dispose();
             frmPrintSet = null;
             if (print != null)
             {
@@ -951,6 +958,7 @@ namespace PersonalTaxNet
             frmPrintSet.Print = print;
             frmPrintSet.ShowDialog();
             print = frmPrintSet.Print;
+            frmPrintSet.Dispose();
             frmPrintSet = null;
             // A null result from the dialog leaves all widths as they were.
             if (print != null)

@@ -35,6 +35,10 @@ namespace PersonalTaxNet
 		/// mark the data as changed.
 		/// </summary>
 		private bool Init = true;
+		/// <summary>
+		/// The month whose rows the grid holds.
+		/// </summary>
+		private DateTime LoadedMonth;
 		private bool[] Changed;
 		private static frmSalaryOther m_oInstance;
 		/// <summary>
@@ -437,8 +441,8 @@ namespace PersonalTaxNet
 
 		private void ImportSalaryData()
 		{
-			// Only the header row means no payers are loaded yet.
-			if (clSalary.Rows.Count == 1)
+			// A realCount of 1 means only the header row: no payers are loaded yet.
+			if (realCount == 1)
 			{
 				Common.ShowError("请先选择工资结构和部门！");
 				return;
@@ -478,6 +482,7 @@ namespace PersonalTaxNet
 						DataRow[] drs = frm.dt.Select(frm.CompField + "='" + (Where == null ? "" : Where.Replace("'", "''")) + "'");
 						if (drs.Length > 0) 
 						{
+							DataChanged = 1;
 							for (int i = 0; i < frm.ImportItem.Length; i ++)
 							{
 								sData = frm.ImportField[i];
@@ -510,6 +515,7 @@ namespace PersonalTaxNet
 			frm.ShowDialog();
 			if (frm.Input)
 			{
+				DataChanged = 1;
 				for (int i = frm.BeginRow; i <= frm.EndRow; i ++)
 				{
 					for (int j = frm.BeginCol; j <= frm.EndCol; j ++)
@@ -1001,6 +1007,14 @@ namespace PersonalTaxNet
 		{
 			if (!Init)
 			{
+				// Declining keeps the unsaved rows and puts the month they belong to back.
+				if (DataChanged > 0 && Common.MessageBox("数据已被修改，您是否要放弃修改的内容？", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+				{
+					Init = true;
+					dtSalary.Value = LoadedMonth;
+					Init = false;
+					return;
+				}
 				if (taxType == 1)
 				{
 					LoadPayer();
@@ -1010,6 +1024,7 @@ namespace PersonalTaxNet
 					LoadPayerEx();
 				}
 			}
+			LoadedMonth = dtSalary.Value;
 		}
 
 		private void btnAdd_Click(object sender, System.EventArgs e)

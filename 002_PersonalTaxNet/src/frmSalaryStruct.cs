@@ -727,8 +727,8 @@ namespace PersonalTaxNet
             item.Order = clItem.Rows.Count;
             item.IsNew = true;
             // txtDerate is filtered to digits and a decimal point while typing. It is reset to "0"
-            // whenever chbTax changes.
-            item.Derate = decimal.Parse(txtDerate.Text);
+            // whenever chbTax changes; a cleared box counts as 0.
+            item.Derate = decimal.Parse("0" + txtDerate.Text);
 
             // ItemCount advances only when the item was accepted, so a rejected name does not use
             // up a code.
@@ -819,7 +819,7 @@ namespace PersonalTaxNet
             item.Name = txtItemName.Text;
             item.Modulus = (cbModulus.SelectedIndex) * 2 - 1; // -1表示应扣 1表示应发
             item.IsTax = chbTax.Checked;
-            item.Derate = decimal.Parse(txtDerate.Text);
+            item.Derate = decimal.Parse("0" + txtDerate.Text);
 
             EditItem(item);
 
@@ -911,8 +911,11 @@ namespace PersonalTaxNet
                 txtAnno.Text = "";
                 // This keeps only the header row.
                 clItem.Rows.Count = 1;
+                ckTxf.Checked = ckGwf.Checked = ckYlj.Checked = ckYlbx.Checked = ckSybx.Checked = ckGjj.Checked = ckJz.Checked = false;
 
                 // 初始化项目输入
+                ItemCount = 1;
+                txtItemID.Text = "N" + ItemCount.ToString("00");
                 txtItemName.Text = "";
             }
         }
@@ -988,7 +991,7 @@ namespace PersonalTaxNet
             try
             {
                 // Only the exception matters here. Empty or non-digit text, such as pasted text,
-                // lands in the catch below.
+                // lands in the FormatException catch below; other failures show their own message.
                 int.Parse(txtCode.Text);
 
                 if (IsEdit)
@@ -1000,10 +1003,14 @@ namespace PersonalTaxNet
                     Add();
                 }
             }
-            catch
+            catch (FormatException)
             {
                 Common.ShowError("结构编号必须为数字！");
                 return;
+            }
+            catch (Exception ex)
+            {
+                Common.ShowError(ex.Message);
             }
         }
         #endregion
@@ -1127,9 +1134,8 @@ namespace PersonalTaxNet
         {
             if ((e.KeyChar >= '0' && e.KeyChar <= '9' || e.KeyChar == 8) || (e.KeyChar=='.'))
             {
-                // A second dot is refused once the text already holds one after its first
-                // character.
-                if(txtDerate.Text.IndexOf(".")>0 && e.KeyChar=='.')
+                // A second dot is refused once the text already holds one.
+                if(txtDerate.Text.IndexOf(".")>=0 && e.KeyChar=='.')
                     e.Handled=true;
                 else
                     e.Handled = false;

@@ -187,6 +187,7 @@ namespace PersonalTaxNet
 			// Reloads only when the dialog reports a change.
 			if (frmNew.InfoChanged)
 				LoadStructs();
+			frmNew.Dispose();
 			frmNew = null;
 		}
 
@@ -200,6 +201,7 @@ namespace PersonalTaxNet
 			frmUpdate.ShowDialog();
 			if (frmUpdate.InfoChanged)
 				LoadStructs();
+			frmUpdate.Dispose();
 			frmUpdate = null;
 		}
 
@@ -287,7 +289,8 @@ namespace PersonalTaxNet
 			LanmeLio.ClsSalaryStruct C = new ClsSalaryStruct(Common.ConnString);
 			// Assumes a selected row holding a SalStruct; it is reached only from the menu item
 			// that SelChange enables for such rows.
-			C.ChangeStatus(Common.companyInfo.ID, ((SalStruct)clInfo.Rows.Selected[0].UserData).Code ,out Info);
+			if (!C.ChangeStatus(Common.companyInfo.ID, ((SalStruct)clInfo.Rows.Selected[0].UserData).Code ,out Info))
+				Common.MessageBox (Info,MessageBoxButtons.OK,MessageBoxIcon.Stop);
 			C = null;
 			LoadStructs();
 		}

@@ -289,8 +289,11 @@ namespace PersonalTaxNet
 
 		private void Edit()
 		{
-			// Unlike SetTaxRatio, this does not check that a row is selected or that it carries a
-			// TaxItems object.
+			// Like SetTaxRatio, this needs a selected row that carries a TaxItems object.
+			if(this.clInfo.Rows.Selected.Count==0)
+				return;
+			if(this.clInfo.Rows.Selected[0].UserData==null)
+				return;
 			frmTaxitem frm = new frmTaxitem((TaxItems)this.clInfo.Rows.Selected[0].UserData);
 			frm.ShowDialog();
 			if(frm.InfoChanged)

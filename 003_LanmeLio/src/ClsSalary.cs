@@ -440,12 +440,15 @@ namespace STSalary
 		/// <summary>
 		/// Logs one month's declaration: a WebSend_List row and one WebDeclare_Detail row per
 		/// details[k] (taxitem, income, derate, taxincome, taxrate, deduct, tax, taxpaied,
-		/// taxfree, paytax). CompanyID and the last argument are not used by the log.
+		/// taxfree, paytax). CompanyID and the last argument are not used by the log. Inside the
+		/// caller's transaction it writes there and leaves Commit and RollBack to the caller.
 		/// </summary>
 		public void WebDeclareLog(string CompanyID, string CompanyNum, string Year, string Month, int Success, decimal TotalTax, DateTime SendDate, string[][] details, int type, int flag)
 		{
 			int did = (int)Dec(Query("select max(did) from WebSend_List").Rows[0][0]) + 1;
-			BeginTrans();
+			bool own = Tran == null;
+			if (own)
+				BeginTrans();
 			try
 			{
 				Execute("insert into WebSend_List (did,company,taxyear,taxmonth,senddate,success,totaltax,type) values (?,?,?,?,?,?,?,?)",
@@ -453,11 +456,13 @@ namespace STSalary
 				foreach (string[] d in details)
 					Execute("insert into WebDeclare_Detail (linkid,taxitem,income,derate,taxincome,taxrate,deduct,tax,taxpaied,taxfree,paytax) values (?,?,?,?,?,?,?,?,?,?,?)",
 						did, d[0], Dec(d[1]), Dec(d[2]), Dec(d[3]), Dec(d[4]), Dec(d[5]), Dec(d[6]), Dec(d[7]), Dec(d[8]), Dec(d[9]));
-				Commit();
+				if (own)
+					Commit();
 			}
 			catch
 			{
-				RollBack();
+				if (own)
+					RollBack();
 				throw;
 			}
 		}
