@@ -352,6 +352,7 @@ namespace PersonalTaxNet
 		private void frmSalaryOther_Load(object sender, System.EventArgs e)
 		{
 			dtSalary.Value = Common.GetDefaultMonth();
+			LoadedMonth = dtSalary.Value;
 			switch (taxType)
 			{
 				case 1:
@@ -1007,7 +1008,13 @@ namespace PersonalTaxNet
 		{
 			if (!Init)
 			{
-				// Declining keeps the unsaved rows and puts the month they belong to back.
+				// A spin button still held is let go before the question, or the picker would go on
+				// stepping behind the message box. Declining keeps the unsaved rows and puts the month
+				// they belong to back.
+				Init = true;
+				while (DataChanged > 0 && Control.MouseButtons != MouseButtons.None)
+					Application.DoEvents();
+				Init = false;
 				if (DataChanged > 0 && Common.MessageBox("数据已被修改，您是否要放弃修改的内容？", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
 				{
 					Init = true;
@@ -1023,8 +1030,8 @@ namespace PersonalTaxNet
 				{
 					LoadPayerEx();
 				}
+				LoadedMonth = dtSalary.Value;
 			}
-			LoadedMonth = dtSalary.Value;
 		}
 
 		private void btnAdd_Click(object sender, System.EventArgs e)
