@@ -147,8 +147,8 @@ namespace PersonalTaxNet.Tests
 			frmMain main = new frmMain();
 			main.Show();
 			Db.Scalar("drop table salary0100");
-			// detail, yearly detail, payment list and payslips
-			foreach (int action in new[] { 1, 2, 3, 4 })
+			// detail, yearly detail, payment list, payslips and the department totals of a payout and of a year
+			foreach (int action in new[] { 1, 2, 3, 4, 8, 9 })
 			{
 				Report(main, action, action == 1 || action == 4 ? 1 : 0);
 				Assert.Contains(Said, t => t.Contains("no such table: salary0100"));

@@ -565,7 +565,7 @@ namespace STSalary
 
 		/// <summary>
 		/// Per department (ddept): payers, totalincome, totaltax, one column per item code and
-		/// realincome1, for the payout on putDate; null on error.
+		/// realincome1, for the payout on putDate; a failed query throws.
 		/// </summary>
 		public DataTable StatDepartment(string Company, SalStruct salStruct, DateTime putDate)
 		{
@@ -580,15 +580,8 @@ namespace STSalary
 
 		private DataTable StatDepartment(string Company, SalStruct salStruct, string where, object value)
 		{
-			try
-			{
-				return Query("select p.ddept,count(*) as payers," + SalarySums(salStruct) + SalaryFrom(Company, salStruct, where) + " group by p.ddept order by p.ddept",
-					Company, salStruct.Code, value, "", "");
-			}
-			catch
-			{
-				return null;
-			}
+			return Query("select p.ddept,count(*) as payers," + SalarySums(salStruct) + SalaryFrom(Company, salStruct, where) + " group by p.ddept order by p.ddept",
+				Company, salStruct.Code, value, "", "");
 		}
 
 		/// <summary>
