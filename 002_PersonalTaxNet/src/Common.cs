@@ -117,6 +117,17 @@ namespace PersonalTaxNet
 			MessageBox(msg, MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
+		/// <summary>
+		/// Asks whether unsaved changes are kept (No) rather than dropped. A picker's spin button still
+		/// held is let go first, or the picker would go on stepping behind the message box.
+		/// </summary>
+		public static bool KeepChanges()
+		{
+			while (Control.MouseButtons != MouseButtons.None)
+				Application.DoEvents();
+			return MessageBox("数据已被修改，您是否要放弃修改的内容？", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No;
+		}
+
 		public static void PBStart(int max)
 		{
 			if (PB == null) return;

@@ -878,14 +878,8 @@ namespace PersonalTaxNet
             if (!this.OnAdd)
             {
                 this.OnAdd = true;
-                // A spin button still held is let go before the question, or the picker would go
-                // on stepping behind the message box. Declining keeps the unsaved rows and puts the
-                // month they belong to back.
-                while ((this.DataChanged > 0) && (Control.MouseButtons != MouseButtons.None))
-                {
-                    Application.DoEvents();
-                }
-                if ((this.DataChanged > 0) && (Common.MessageBox("数据已被修改，您是否要放弃修改的内容？", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No))
+                // Declining keeps the unsaved rows and puts the month they belong to back.
+                if ((this.DataChanged > 0) && Common.KeepChanges())
                 {
                     this.dtSalary.Value = this.LoadedMonth;
                 }

@@ -1008,20 +1008,15 @@ namespace PersonalTaxNet
 		{
 			if (!Init)
 			{
-				// A spin button still held is let go before the question, or the picker would go on
-				// stepping behind the message box. Declining keeps the unsaved rows and puts the month
-				// they belong to back.
+				// Declining keeps the unsaved rows and puts the month they belong to back.
 				Init = true;
-				while (DataChanged > 0 && Control.MouseButtons != MouseButtons.None)
-					Application.DoEvents();
-				Init = false;
-				if (DataChanged > 0 && Common.MessageBox("数据已被修改，您是否要放弃修改的内容？", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+				if (DataChanged > 0 && Common.KeepChanges())
 				{
-					Init = true;
 					dtSalary.Value = LoadedMonth;
 					Init = false;
 					return;
 				}
+				Init = false;
 				if (taxType == 1)
 				{
 					LoadPayer();
