@@ -135,6 +135,7 @@ namespace STSalary
 			DataTable Table = new DataTable();
 			OleDbConnection conn = DbConn ?? new OleDbConnection(ConnString);
 			OleDbDataAdapter MyCommand = new OleDbDataAdapter(sql, conn);
+			MyCommand.SelectCommand.Transaction = Tran;
 			foreach (object value in values)
 				MyCommand.SelectCommand.Parameters.AddWithValue("?", value ?? "");
 			try
