@@ -1,6 +1,6 @@
 // Stands in for the CELLLib type library's event interface (_DCellEvents) of the "Cell" report
 // component: the calls the control makes to its event sink, exactly as AxCellEventMulticaster
-// (001_AxCELLLib/src) implements them.
+// (AxCELLLib/) implements them.
 namespace CELLLib
 {
     public interface _DCellEvents
