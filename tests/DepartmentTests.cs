@@ -30,7 +30,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J2_J3_AddedDepartmentsAreListed_DuplicateCodeShowsTheRefusal()
+		public void AddedDepartmentsAreListed_DuplicateCodeShowsTheRefusal()
 		{
 			frmDepartmentInfo f = Screen();
 			C1FlexGrid grid = Ui.Get<C1FlexGrid>(f, "clInfo");
@@ -45,7 +45,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J4_EditKeepsTheCodeAndSavesTheName()
+		public void EditKeepsTheCodeAndSavesTheName()
 		{
 			frmDepartmentInfo f = Screen();
 			C1FlexGrid grid = Ui.Get<C1FlexGrid>(f, "clInfo");
@@ -56,7 +56,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J5_J6_LockTurnsRedAndOffersUnlock_DeleteAsksFirst()
+		public void LockTurnsRedAndOffersUnlock_DeleteAsksFirst()
 		{
 			frmDepartmentInfo f = Screen();
 			C1FlexGrid grid = Ui.Get<C1FlexGrid>(f, "clInfo");

@@ -76,7 +76,7 @@ namespace PersonalTaxNet.Tests
 		static decimal Dec(object o) { return Convert.ToDecimal(o); }
 
 		[Fact]
-		public void J17_J21_J22_J23_BonusNeedsWageTaxFirst_ThenCalculatedSavedReloadedDeleted()
+		public void BonusNeedsWageTaxFirst_ThenCalculatedSavedReloadedDeleted()
 		{
 			People();
 			List<string> texts;
@@ -111,7 +111,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J17_J18_EachLumpSumKindFromTheMenuAsksOnce_NotAgainOnClose()
+		public void EachLumpSumKindFromTheMenuAsksOnce_NotAgainOnClose()
 		{
 			People();
 			frmMain main = new frmMain();
@@ -130,7 +130,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J18_J21_J22_J23_SeveranceForAnAddedPayee()
+		public void SeveranceForAnAddedPayee()
 		{
 			People();
 			Wages(Common.GetDefaultMonth(), Common.GetDefaultMonth(), 5000, 5000, 2000);
@@ -156,7 +156,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J19_J20_BonusesImportedByEmployeeNumber_ThenARangeFilled()
+		public void BonusesImportedByEmployeeNumber_ThenARangeFilled()
 		{
 			People();
 			Wages(Common.GetDefaultMonth(), Common.GetDefaultMonth(), 5000, 5000, 2000);
@@ -183,7 +183,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J24_to_J29_NonWageIncomeAddedImportedCalculatedSavedReloadedRemoved()
+		public void NonWageIncomeAddedImportedCalculatedSavedReloadedRemoved()
 		{
 			People();
 			string xls = Ui.Xls(new object[] { "工号", "项目", "日期", "收入", "捐赠" },
@@ -229,7 +229,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J33_J34_DeclarationsOfTheCompanyReplaceTheLog()
+		public void DeclarationsOfTheCompanyReplaceTheLog()
 		{
 			People();
 			Db.Scalar("insert into WebSend_List (did,company,taxyear,taxmonth,success,totaltax,type) values (7,'0000000001','2007','12',1,99,0)");
@@ -258,7 +258,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void R3_R4_EarlyRetirementSpread_DeductionSwitchAt2008_03_EmployerBorneGrossUp()
+		public void EarlyRetirementSpread_DeductionSwitchAt2008_03_EmployerBorneGrossUp()
 		{
 			People();
 			List<string> texts;
@@ -288,7 +288,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void R5_Business100205_AnnualisedLessTaxPaidEarlierInTheYear()
+		public void Business100205_AnnualisedLessTaxPaidEarlierInTheYear()
 		{
 			People();
 			frmOtherTax.Instance = null;
@@ -312,7 +312,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J22_J29_AFailedRowRollsTheWholeSaveBack()
+		public void AFailedRowRollsTheWholeSaveBack()
 		{
 			People();
 			Wages(Common.GetDefaultMonth(), Common.GetDefaultMonth(), 5000, 5000, 2000);

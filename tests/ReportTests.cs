@@ -68,7 +68,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J35_ListsAndMonthlySummaryFromTheMainWindow()
+		public void ListsAndMonthlySummaryFromTheMainWindow()
 		{
 			Seed();
 			frmCollection.Instance = null;
@@ -101,7 +101,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J36_ReportsDrawnFromWhatTheChooserOffers()
+		public void ReportsDrawnFromWhatTheChooserOffers()
 		{
 			Seed();
 			frmMain main = new frmMain();
@@ -141,7 +141,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J36_AReportWhoseSalaryTableCannotBeReadSaysWhy()
+		public void AReportWhoseSalaryTableCannotBeReadSaysWhy()
 		{
 			Seed();
 			frmMain main = new frmMain();
@@ -156,7 +156,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J37_PrintSetupHidesColumnsAndGivesBackEachWindowsBestWidths()
+		public void PrintSetupHidesColumnsAndGivesBackEachWindowsBestWidths()
 		{
 			Seed();
 			frmMain main = new frmMain();
@@ -191,7 +191,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J38_J39_PreviewPrintAndExportTheShownReport()
+		public void PreviewPrintAndExportTheShownReport()
 		{
 			Seed();
 			frmCollection.Instance = null;

@@ -9,7 +9,7 @@ namespace PersonalTaxNet.Tests
 	public class SalaryStructTests
 	{
 		[Fact]
-		public void J8_J9_J10_StructureCreatedThenExtendedThroughTheScreen()
+		public void StructureCreatedThenExtendedThroughTheScreen()
 		{
 			Db.Fresh();
 			frmSalaryStruct f = new frmSalaryStruct(null);
@@ -42,7 +42,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J11_J12_DeleteRefusedWhileSalaryDataExists_TaxpayerChangesFollow()
+		public void DeleteRefusedWhileSalaryDataExists_TaxpayerChangesFollow()
 		{
 			Db.Fresh();
 			Db.Dept("001");
@@ -74,7 +74,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J7_J11_J12_StructuresListedLockedAndDeletedFromTheList()
+		public void StructuresListedLockedAndDeletedFromTheList()
 		{
 			Db.Fresh();
 			SalStruct s = new SalStruct();

@@ -17,7 +17,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J1_Login_EmptyPasswordOpens_WrongOneRefusedAndStays()
+		public void Login_EmptyPasswordOpens_WrongOneRefusedAndStays()
 		{
 			Db.Fresh();
 			frmLogin login = new frmLogin();
@@ -34,7 +34,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J51_ChangedPasswordIsTheOneThatLogsIn()
+		public void ChangedPasswordIsTheOneThatLogsIn()
 		{
 			Db.Fresh();
 			ClsSystem sys = new ClsSystem(Common.ConnString);
@@ -44,7 +44,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J52_StartCreatesAndUpgradesTheSchema()
+		public void StartCreatesAndUpgradesTheSchema()
 		{
 			Db.Fresh();
 			ClsSystem sys = new ClsSystem(Common.ConnString);
@@ -58,7 +58,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J49_J50_CompanyAndOptionsAreKept()
+		public void CompanyAndOptionsAreKept()
 		{
 			Db.Fresh();
 			ClsSystem sys = new ClsSystem(Common.ConnString);
@@ -86,7 +86,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J40_J44_AddedTaxpayerIsListedAndFound()
+		public void AddedTaxpayerIsListedAndFound()
 		{
 			Db.Fresh();
 			Db.Dept("001");
@@ -104,7 +104,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J41_J42_J43_EditLockDeleteTaxpayer()
+		public void EditLockDeleteTaxpayer()
 		{
 			Db.Fresh();
 			Db.Dept("001");
@@ -123,7 +123,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J41_EditRolledBackWhenTheNewIdNumberIsTaken()
+		public void EditRolledBackWhenTheNewIdNumberIsTaken()
 		{
 			Db.Fresh();
 			Db.Dept("001");
@@ -137,7 +137,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J45_J46_J47_BatchSettingsIdChangesAndReset()
+		public void BatchSettingsIdChangesAndReset()
 		{
 			Db.Fresh();
 			Db.Dept("001");
@@ -162,7 +162,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J48_ForeignerSavedRenamedAndDeleted()
+		public void ForeignerSavedRenamedAndDeleted()
 		{
 			Db.Fresh();
 			ClsForeigner fr = new ClsForeigner(Common.ConnString);

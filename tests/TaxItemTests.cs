@@ -10,7 +10,7 @@ namespace PersonalTaxNet.Tests
 	public class TaxItemTests
 	{
 		[Fact]
-		public void J13_J14_ItemsListedWithDeduction_BracketChangeKept()
+		public void ItemsListedWithDeduction_BracketChangeKept()
 		{
 			Db.Fresh();
 			frmTaxitemInfo.Instance = null;
@@ -37,7 +37,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J15_TaxItemAddedThroughTheDialogIsListed()
+		public void TaxItemAddedThroughTheDialogIsListed()
 		{
 			Db.Fresh();
 			frmTaxitemInfo.Instance = null;
@@ -55,7 +55,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J15_EditedItemKept_LockedOneLeftOutOfTheStructuresTaxItems()
+		public void EditedItemKept_LockedOneLeftOutOfTheStructuresTaxItems()
 		{
 			Db.Fresh();
 			ClsTaxItems ci = new ClsTaxItems(Common.ConnString);

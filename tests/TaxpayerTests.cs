@@ -55,7 +55,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J30_MappingPairsCheckedItemsWithChosenColumns()
+		public void MappingPairsCheckedItemsWithChosenColumns()
 		{
 			Db.Fresh();
 			string file = Ui.Xls(new[] { "编号", "收入", "捐赠" }, new[] { "1", "100", "5" });
@@ -87,7 +87,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J31_J44_ImportedFromTheList_GoodRowsSavedBadOnesRedWithTheReason()
+		public void ImportedFromTheList_GoodRowsSavedBadOnesRedWithTheReason()
 		{
 			Db.Fresh();
 			Db.Dept("001");
@@ -142,7 +142,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J32_DuplicatesRefused_RejectedRowsExportedAndShownAlone()
+		public void DuplicatesRefused_RejectedRowsExportedAndShownAlone()
 		{
 			Db.Fresh();
 			Db.Dept("001");
@@ -177,7 +177,7 @@ namespace PersonalTaxNet.Tests
 		}
 
 		[Fact]
-		public void J44_ListShowsTheCompanysTaxpayersAndRefreshes()
+		public void ListShowsTheCompanysTaxpayersAndRefreshes()
 		{
 			Db.Fresh();
 			Db.Dept("001");
