@@ -533,7 +533,7 @@ namespace ElveLor
 			}
 		}
 
-		public bool AlertWebSendList()
+		public bool AlterWebSendList()
 		{
 			DbConn = new OleDbConnection(ConnString);
 			string SQL;

@@ -72,7 +72,7 @@ namespace PersonalTaxNet
 			if (system.NeedCreateTable("WebDeclare_Detail"))
 			{
 				system.CreateDeclareTable();
-				system.AlertWebSendList();
+				system.AlterWebSendList();
 			}
 			if (system.NeedCreateTable("Foreigner_Info"))
 			{
