@@ -21,7 +21,7 @@ namespace ElveLor
 		/// </summary>
 		public int Length
 		{
-			get { return (int)List.Count;}
+			get { return List.Count;}
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace ElveLor
 		/// </summary>
 		public int Length
 		{
-			get { return (int)List.Count;}
+			get { return List.Count;}
 		}
 	}
 }

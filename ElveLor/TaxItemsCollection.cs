@@ -18,11 +18,11 @@ namespace ElveLor
 		/// </summary>
 		public int Count()
 		{
-			return (int)List.Count;
+			return List.Count;
 		}
 		public int Length
 		{
-			get { return (int)List.Count;}
+			get { return List.Count;}
 		}
 		/// <summary>
 		/// Returns the first entry whose ID equals dID, or null when none does, so callers must

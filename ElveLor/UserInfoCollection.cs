@@ -21,11 +21,11 @@ namespace ElveLor
 		/// </summary>
 		public int Count()
 		{
-			return (int)List.Count;
+			return List.Count;
 		}
 		public int Length
 		{
-			get { return (int)List.Count;}
+			get { return List.Count;}
 		}
 	}
 }
