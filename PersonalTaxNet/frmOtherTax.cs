@@ -171,12 +171,12 @@ namespace PersonalTaxNet
         private void Calc()
         {
             string taxItemCode;
-            decimal d = new decimal(0);
-            decimal d2 = new decimal(0);
-            decimal d3 = new decimal(0);
-            decimal d4 = new decimal(0);
-            string str2 = this.dtSalary.Value.Year.ToString("0000");
-            string str3 = this.dtSalary.Value.Month.ToString("00");
+            decimal baseAmount = new decimal(0);
+            decimal derate = new decimal(0);
+            decimal taxIncome = new decimal(0);
+            decimal tax = new decimal(0);
+            string year = this.dtSalary.Value.Year.ToString("0000");
+            string month = this.dtSalary.Value.Month.ToString("00");
             LanmeLio.ClsTaxRatio ratio = new LanmeLio.ClsTaxRatio(Common.ConnString);
             try
             {
@@ -187,8 +187,8 @@ namespace PersonalTaxNet
                 for (int i = 1; i < this.realCount; i++)
                 {
                     taxItemCode = this.TaxItemCode(this.clSalary.Rows[i][1].ToString());
-                    ElveLor.TaxItems items = this.taxItems.Find(taxItemCode);
-                    if (items == null)
+                    ElveLor.TaxItems taxItem = this.taxItems.Find(taxItemCode);
+                    if (taxItem == null)
                     {
                         this.clSalary.Rows[i].StyleNew.ForeColor = Color.Red;
                         this.HaveError = true;
@@ -198,118 +198,115 @@ namespace PersonalTaxNet
                         this.clSalary.Rows[i].StyleNew.ForeColor = Color.Black;
                         // Base amount is income minus deductible donation (clEndow). Every branch
                         // below starts from this value.
-                        d = decimal.Parse(this.clSalary.Rows[i]["clIncome"].ToString()) - decimal.Parse(this.clSalary.Rows[i]["clEndow"].ToString());
+                        baseAmount = decimal.Parse(this.clSalary.Rows[i]["clIncome"].ToString()) - decimal.Parse(this.clSalary.Rows[i]["clEndow"].ToString());
                         // Items coded 100207 with a base of 1000 or less skip the rate tables and
                         // use a flat 3%. For example, a base of 800 gives a tax of 24.00, with no
                         // deduction, relief or prior payment.
-                        if ((taxItemCode == "100207") && (d <= 1000M))
+                        if ((taxItemCode == "100207") && (baseAmount <= 1000M))
                         {
-                            d4 = Common.Round(d * 0.03M, 2);
+                            tax = Common.Round(baseAmount * 0.03M, 2);
                             this.clSalary.Rows[i]["clDerate"] = 0;
-                            this.clSalary.Rows[i]["clTaxIncome"] = d;
+                            this.clSalary.Rows[i]["clTaxIncome"] = baseAmount;
                             this.clSalary.Rows[i]["clRate"] = 3;
                             this.clSalary.Rows[i]["clDeduct"] = 0;
-                            this.clSalary.Rows[i]["clTax"] = d4;
+                            this.clSalary.Rows[i]["clTax"] = tax;
                             this.clSalary.Rows[i]["clFree"] = 0;
                             this.clSalary.Rows[i]["clPaied"] = 0;
-                            this.clSalary.Rows[i]["clPayTax"] = d4;
+                            this.clSalary.Rows[i]["clPayTax"] = tax;
                         }
                         else if (taxItemCode == "100205")
                         {
-                            ElveLor.TaxpayerInfo userData = (ElveLor.TaxpayerInfo) this.clSalary.Rows[i].UserData;
-                            decimal d5 = new decimal(0);
+                            ElveLor.TaxpayerInfo taxpayer = (ElveLor.TaxpayerInfo) this.clSalary.Rows[i].UserData;
+                            decimal monthTaxIncome = new decimal(0);
                             // The cost deduction is the larger of base × item rate and the item's
                             // fixed Derate. With a base of 3000, a Rate of 0.2 and a Derate of
                             // 800, 3000 × 0.2 = 600 is below 800, so 800 is deducted.
-                            if ((d * items.Rate) > items.Derate)
+                            if ((baseAmount * taxItem.Rate) > taxItem.Derate)
                             {
-                                d2 = Common.Round(d * items.Rate, 2);
+                                derate = Common.Round(baseAmount * taxItem.Rate, 2);
                             }
                             else
                             {
-                                d2 = items.Derate;
+                                derate = taxItem.Derate;
                             }
-                            d3 = d - d2;
-                            d3 -= decimal.Parse(this.clSalary.Rows[i]["clFee"].ToString());
-                            d3 -= decimal.Parse(this.clSalary.Rows[i]["clCost"].ToString());
-                            d3 -= decimal.Parse(this.clSalary.Rows[i]["clLoss"].ToString());
-                            // The monthly taxable amount is kept in d5 for display, because d3 is
-                            // annualized next.
-                            d5 = d3;
+                            taxIncome = baseAmount - derate;
+                            taxIncome -= decimal.Parse(this.clSalary.Rows[i]["clFee"].ToString());
+                            taxIncome -= decimal.Parse(this.clSalary.Rows[i]["clCost"].ToString());
+                            taxIncome -= decimal.Parse(this.clSalary.Rows[i]["clLoss"].ToString());
+                            // The monthly taxable amount is kept in monthTaxIncome for display,
+                            // because taxIncome is annualized next.
+                            monthTaxIncome = taxIncome;
                             // Scales year-to-date income up to a full year before the bracket
                             // lookup. For the March period (month 3), 3000 becomes 3000 × 12 / 3 =
                             // 12000.
-                            d3 = (d3 * 12M) / ((decimal) int.Parse(str3));
-                            if (d3 < new decimal(0))
+                            taxIncome = (taxIncome * 12M) / int.Parse(month);
+                            if (taxIncome < new decimal(0))
                             {
-                                d3 = 0M;
+                                taxIncome = 0M;
                             }
                             // Rate table "01" is looked up with the annualized amount. The
                             // resulting annual tax is then scaled back to the months elapsed, e.g.
                             // annual tax ÷ 12 × 3 for March.
-                            ElveLor.TaxRateCollection rates = ratio.LoadTaxRatios(taxItemCode, "01");
-                            ElveLor.TaxRate rate = rates.taxRate(d3);
-                            d4 = ((d3 * rate.Cess) / 100M) - rate.Deduct;
-                            d4 = Common.Round((d4 / 12M) * ((decimal) int.Parse(str3)), 2);
-                            this.clSalary.Rows[i]["clDerate"] = d2;
-                            this.clSalary.Rows[i]["clTaxIncome"] = d5;
+                            ElveLor.TaxRate rate = ratio.LoadTaxRatios(taxItemCode, "01").taxRate(taxIncome);
+                            tax = ((taxIncome * rate.Cess) / 100M) - rate.Deduct;
+                            tax = Common.Round((tax / 12M) * int.Parse(month), 2);
+                            this.clSalary.Rows[i]["clDerate"] = derate;
+                            this.clSalary.Rows[i]["clTaxIncome"] = monthTaxIncome;
                             this.clSalary.Rows[i]["clRate"] = rate.Cess;
                             this.clSalary.Rows[i]["clDeduct"] = rate.Deduct;
-                            this.clSalary.Rows[i]["clTax"] = d4;
+                            this.clSalary.Rows[i]["clTax"] = tax;
                             // Only this item subtracts tax already paid. CalcPaied is asked for
                             // the amount paid for this taxpayer for the year and month.
-                            this.clSalary.Rows[i]["clPaied"] = salary.CalcPaied(Common.companyInfo.ID, userData.Code, str2, str3);
-                            this.clSalary.Rows[i]["clFree"] = Common.Round(d4 * items.Free, 2);
+                            this.clSalary.Rows[i]["clPaied"] = salary.CalcPaied(Common.companyInfo.ID, taxpayer.Code, year, month);
+                            this.clSalary.Rows[i]["clFree"] = Common.Round(tax * taxItem.Free, 2);
                             // Payable tax is tax minus relief (clFree) minus already paid, floored
                             // at 0.
-                            d4 = (d4 - decimal.Parse(this.clSalary.Rows[i]["clFree"].ToString())) - decimal.Parse(this.clSalary.Rows[i]["clPaied"].ToString());
-                            this.clSalary.Rows[i]["clPayTax"] = (d4 > new decimal(0)) ? Common.Round(d4, 2) : new decimal(0);
+                            tax = (tax - decimal.Parse(this.clSalary.Rows[i]["clFree"].ToString())) - decimal.Parse(this.clSalary.Rows[i]["clPaied"].ToString());
+                            this.clSalary.Rows[i]["clPayTax"] = (tax > new decimal(0)) ? Common.Round(tax, 2) : new decimal(0);
                         }
                         else
                         {
-                            if ((d * items.Rate) > items.Derate)
+                            if ((baseAmount * taxItem.Rate) > taxItem.Derate)
                             {
-                                d2 = Common.Round(d * items.Rate, 2);
+                                derate = Common.Round(baseAmount * taxItem.Rate, 2);
                             }
                             else
                             {
-                                d2 = items.Derate;
+                                derate = taxItem.Derate;
                             }
-                            d3 = d - d2;
-                            d3 -= decimal.Parse(this.clSalary.Rows[i]["clFee"].ToString());
-                            d3 -= decimal.Parse(this.clSalary.Rows[i]["clCost"].ToString());
-                            d3 -= decimal.Parse(this.clSalary.Rows[i]["clLoss"].ToString());
+                            taxIncome = baseAmount - derate;
+                            taxIncome -= decimal.Parse(this.clSalary.Rows[i]["clFee"].ToString());
+                            taxIncome -= decimal.Parse(this.clSalary.Rows[i]["clCost"].ToString());
+                            taxIncome -= decimal.Parse(this.clSalary.Rows[i]["clLoss"].ToString());
                             // For taxpayers with IsDo set, the net amount is grossed up through
                             // table "02" before the normal lookup. With a net of 8000, a Cess of
                             // 20 and a Deduct of 0: 8000 / (1 − 0.20) = 10000.
                             if (((ElveLor.TaxpayerInfo) this.clSalary.Rows[i].UserData).IsDo)
                             {
-                                ElveLor.TaxRateCollection rates2 = ratio.LoadTaxRatios(taxItemCode, "02");
-                                ElveLor.TaxRate rate2 = rates2.taxRate(d3);
-                                d3 = (d3 - rate2.Deduct) / (1M - (rate2.Cess / 100M));
+                                ElveLor.TaxRate rate2 = ratio.LoadTaxRatios(taxItemCode, "02").taxRate(taxIncome);
+                                taxIncome = (taxIncome - rate2.Deduct) / (1M - (rate2.Cess / 100M));
                             }
                             // Clamped after the gross-up so that negative bases never reach the
                             // bracket lookup.
-                            if (d3 < new decimal(0))
+                            if (taxIncome < new decimal(0))
                             {
-                                d3 = 0M;
+                                taxIncome = 0M;
                             }
-                            ElveLor.TaxRateCollection rates3 = ratio.LoadTaxRatios(taxItemCode, "01");
-                            ElveLor.TaxRate taxRate = rates3.taxRate(d3);
+                            ElveLor.TaxRate taxRate = ratio.LoadTaxRatios(taxItemCode, "01").taxRate(taxIncome);
                             // Tax is amount × Cess% − quick deduction. For example, 10000 at 20%
                             // with a deduction of 0 gives 2000.00.
-                            d4 = Common.Round(((d3 * taxRate.Cess) / 100M) - taxRate.Deduct, 2);
-                            this.clSalary.Rows[i]["clDerate"] = d2;
-                            this.clSalary.Rows[i]["clTaxIncome"] = d3;
+                            tax = Common.Round(((taxIncome * taxRate.Cess) / 100M) - taxRate.Deduct, 2);
+                            this.clSalary.Rows[i]["clDerate"] = derate;
+                            this.clSalary.Rows[i]["clTaxIncome"] = taxIncome;
                             this.clSalary.Rows[i]["clRate"] = taxRate.Cess;
                             this.clSalary.Rows[i]["clDeduct"] = taxRate.Deduct;
-                            this.clSalary.Rows[i]["clTax"] = d4;
+                            this.clSalary.Rows[i]["clTax"] = tax;
                             // This branch never takes prior payments into account, so clPaied is
                             // reset to 0.
                             this.clSalary.Rows[i]["clPaied"] = 0;
-                            this.clSalary.Rows[i]["clFree"] = Common.Round(d4 * items.Free, 2);
-                            d4 -= decimal.Parse(this.clSalary.Rows[i]["clFree"].ToString());
-                            this.clSalary.Rows[i]["clPayTax"] = (d4 > new decimal(0)) ? Common.Round(d4, 2) : new decimal(0);
+                            this.clSalary.Rows[i]["clFree"] = Common.Round(tax * taxItem.Free, 2);
+                            tax -= decimal.Parse(this.clSalary.Rows[i]["clFree"].ToString());
+                            this.clSalary.Rows[i]["clPayTax"] = (tax > new decimal(0)) ? Common.Round(tax, 2) : new decimal(0);
                         }
                     }
                 }
@@ -368,19 +365,18 @@ namespace PersonalTaxNet
 
         private void GetTaxItems()
         {
-            LanmeLio.ClsTaxItems items = new LanmeLio.ClsTaxItems(Common.ConnString);
-            this.taxItems = items.LoadTaxItems(true);
-            string str = "";
+            this.taxItems = new LanmeLio.ClsTaxItems(Common.ConnString).LoadTaxItems(true);
+            string comboList = "";
             // Builds a FlexGrid combo list of "[code]Name" entries separated by "|". The leading
             // "|" adds an empty first choice. Item 100203 is left out of the choices.
             for (int i = 0; i < this.taxItems.Length; i++)
             {
                 if (this.taxItems[i].ID != "100203")
                 {
-                    str = str + "|[" + this.taxItems[i].ID + "]" + this.taxItems[i].Name;
+                    comboList = comboList + "|[" + this.taxItems[i].ID + "]" + this.taxItems[i].Name;
                 }
             }
-            this.clSalary.Cols["clItem"].ComboList = str;
+            this.clSalary.Cols["clItem"].ComboList = comboList;
         }
 
         private void InitializeComponent()
@@ -499,10 +495,10 @@ namespace PersonalTaxNet
             //
             // clSalary
             //
-            this.clSalary.AllowDragging = ((C1.Win.C1FlexGrid.AllowDraggingEnum) (AllowDraggingEnum.None));
-            this.clSalary.AllowSorting = ((C1.Win.C1FlexGrid.AllowSortingEnum) (AllowSortingEnum.None));
+            this.clSalary.AllowDragging = AllowDraggingEnum.None;
+            this.clSalary.AllowSorting = AllowSortingEnum.None;
             this.clSalary.BackColor = System.Drawing.Color.FromArgb(230, 241, 245);
-            this.clSalary.BorderStyle = ((C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum) (C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Light3D));
+            this.clSalary.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Light3D;
             this.clSalary.ColumnInfo = "17,1,0,0,0,75,Columns:0{Width:57;Name:\"dname\";Caption:\"工号姓名\";}\t1{Width:136;Name:\"clItem\";Caption:\"收入项目\";ComboList:\"|股息红利|劳务报酬|个体经营所得|租赁经营所得|偶然所得\";}\t2{Width:80;Name:\"clDate\";Caption:\"收入日期\";DataType:System.DateTime;Format:\"yyyy-MM-dd\";TextAlign:LeftCenter;}\t3{Width:58;Name:\"clIncome\";Caption:\"收入额\";DataType:System.Decimal;Format:\"0.00\";}\t4{Width:78;Name:\"clDerate\";Caption:\"费用扣除标准\";AllowEditing:False;DataType:System.Decimal;Format:\"0.00\";}\t5{Width:60;Name:\"clFee\";Caption:\"费用\";DataType:System.Decimal;Format:\"0.00\";}\t6{Width:71;Name:\"clCost\";Caption:\"成本或原值\";DataType:System.Decimal;Format:\"0.00\";}\t7{Width:38;Name:\"clLoss\";Caption:\"损失\";DataType:System.Decimal;Format:\"0.00\";}\t8{Width:93;Name:\"clEndow\";Caption:\"捐赠可抵扣金额\";DataType:System.Decimal;Format:\"0.00\";}\t9{Width:55;Name:\"clTaxIncome\";Caption:\"计税金额\";AllowEditing:False;DataType:System.Decimal;Format:\"0.00\";}\t10{Width:47;Name:\"clRate\";Caption:\"税率(%)\";AllowEditing:False;DataType:System.Decimal;}\t11{Width:66;Name:\"clDeduct\";Caption:\"速算扣除数\";AllowEditing:False;DataType:System.Decimal;Format:\"0.00\";}\t12{Width:54;Name:\"clTax\";Caption:\"应纳税额\";AllowEditing:False;DataType:System.Decimal;Format:\"0.00\";}\t13{Width:55;Name:\"clPaied\";Caption:\"已纳税额\";AllowEditing:False;DataType:System.Decimal;Format:\"0.00\";}\t14{Width:54;Name:\"clFree\";Caption:\"减免税额\";Visible:False;AllowEditing:False;DataType:System.Decimal;Format:\"0.00\";}\t15{Width:55;Name:\"clPayTax\";Caption:\"实纳税额\";AllowEditing:False;DataType:System.Decimal;Format:\"0.00\";ComboList:\"工资薪金|股息红利|劳务报酬\";}\t16{Name:\"clDeclared\";Visible:False;DataType:System.Int32;TextAlign:RightCenter;}\t";
             this.clSalary.Dock = DockStyle.Fill;
             this.clSalary.ForeColor = System.Drawing.SystemColors.ControlText;
@@ -532,33 +528,33 @@ namespace PersonalTaxNet
             else
             {
                 string[] arrField = new string[] { "收入项目", "收入日期", "收入额", "捐赠可抵扣金额" };
-                frmImportData ds = new frmImportData(arrField, false);
+                frmImportData frm = new frmImportData(arrField, false);
                 LanmeLio.ClsTaxpayer taxpayer = new LanmeLio.ClsTaxpayer(Common.ConnString);
                 ElveLor.TaxpayerInfoCollection infos = new ElveLor.TaxpayerInfoCollection();
                 try
                 {
-                    ds.ShowDialog();
-                    if (ds.ConfirmImport)
+                    frm.ShowDialog();
+                    if (frm.ConfirmImport)
                     {
-                        int count = ds.dt.Rows.Count;
+                        int count = frm.dt.Rows.Count;
                         int first = this.realCount;
                         Common.PBStart(count);
                         this.OnAdd = true;
                         for (int i = 0; i < count; i++)
                         {
-                            switch(ds.CompWays)
+                            switch(frm.CompWays)
                             {
                                 case 0:
                                     // CompWays chooses which Search argument the sheet's key
                                     // column is matched against: 0, 1 or 2 map to the first,
                                     // second or fifth filter.
-                                    infos = taxpayer.Search(Common.companyInfo.ID, ds.dt.Rows[i][ds.CompField].ToString(), "", "", "");
+                                    infos = taxpayer.Search(Common.companyInfo.ID, frm.dt.Rows[i][frm.CompField].ToString(), "", "", "");
                                     break;
                                 case 1:
-                                    infos = taxpayer.Search(Common.companyInfo.ID, "", ds.dt.Rows[i][ds.CompField].ToString(), "", "");
+                                    infos = taxpayer.Search(Common.companyInfo.ID, "", frm.dt.Rows[i][frm.CompField].ToString(), "", "");
                                     break;
                                 case 2:
-                                    infos = taxpayer.Search(Common.companyInfo.ID, "", "", "", ds.dt.Rows[i][ds.CompField].ToString());
+                                    infos = taxpayer.Search(Common.companyInfo.ID, "", "", "", frm.dt.Rows[i][frm.CompField].ToString());
                                     break;
                             }
                             // A null result is turned into an exception so the catch below reports
@@ -595,18 +591,18 @@ namespace PersonalTaxNet
                                 // "[code]Name" so that TaxItemCode can extract it again. An
                                 // unknown code makes Find return null, and the error is reported
                                 // by the catch.
-                                row[1] = "[" + ds.dt.Rows[i][ds.ImportField[0]].ToString() + "]" + this.taxItems.Find(ds.dt.Rows[i][ds.ImportField[0]].ToString()).Name;
-                                row[2] = DateTime.Parse(ds.dt.Rows[i][ds.ImportField[1]].ToString());
+                                row[1] = "[" + frm.dt.Rows[i][frm.ImportField[0]].ToString() + "]" + this.taxItems.Find(frm.dt.Rows[i][frm.ImportField[0]].ToString()).Name;
+                                row[2] = DateTime.Parse(frm.dt.Rows[i][frm.ImportField[1]].ToString());
                                 // Blank amounts become 0. Others are rounded to two places through
                                 // decimal before being stored as double.
-                                row[3] = (ds.dt.Rows[i][ds.ImportField[2]].ToString() == "") ? 0.0 : double.Parse(decimal.Parse(ds.dt.Rows[i][ds.ImportField[2]].ToString()).ToString("0.00"));
-                                row[8] = (ds.dt.Rows[i][ds.ImportField[3]].ToString() == "") ? 0.0 : double.Parse(decimal.Parse(ds.dt.Rows[i][ds.ImportField[3]].ToString()).ToString("0.00"));
+                                row[3] = (frm.dt.Rows[i][frm.ImportField[2]].ToString() == "") ? 0.0 : double.Parse(decimal.Parse(frm.dt.Rows[i][frm.ImportField[2]].ToString()).ToString("0.00"));
+                                row[8] = (frm.dt.Rows[i][frm.ImportField[3]].ToString() == "") ? 0.0 : double.Parse(decimal.Parse(frm.dt.Rows[i][frm.ImportField[3]].ToString()).ToString("0.00"));
                             }
                             Common.PBStep(i);
                         }
                         Common.PBEnd();
-                        int num3 = this.realCount - first;
-                        Common.MessageBox("数据导入完毕，共导入了" + num3.ToString() + "条数据！");
+                        int imported = this.realCount - first;
+                        Common.MessageBox("数据导入完毕，共导入了" + imported.ToString() + "条数据！");
                     }
                     return;
                 }
@@ -617,7 +613,7 @@ namespace PersonalTaxNet
                 finally
                 {
                     this.OnAdd = false;
-                    ds.Dispose();
+                    frm.Dispose();
                     Common.PBEnd();
                 }
             }
@@ -625,13 +621,13 @@ namespace PersonalTaxNet
 
         private void LoadData()
         {
-            string str = this.dtSalary.Value.Year.ToString("0000");
-            string str2 = this.dtSalary.Value.Month.ToString("00");
+            string year = this.dtSalary.Value.Year.ToString("0000");
+            string month = this.dtSalary.Value.Month.ToString("00");
             this.LoadedMonth = this.dtSalary.Value;
             // Setting the count to 1 drops every data and filler row, leaving only the header.
             this.clSalary.Rows.Count = 1;
             STSalary.ClsSalary salary = new STSalary.ClsSalary(Common.ConnString);
-            ElveLor.TaxOtherCollection otherTaxs = salary.LoadOtherTax(Common.companyInfo.ID, str, str2);
+            ElveLor.TaxOtherCollection otherTaxs = salary.LoadOtherTax(Common.companyInfo.ID, year, month);
             try
             {
                 Common.PBStart(otherTaxs.Length);
@@ -774,8 +770,7 @@ namespace PersonalTaxNet
                         taxOther.payTax = Common.Round(decimal.Parse(this.clSalary.Rows[index]["clPayTax"].ToString()), 2);
                         taxOther.paiedTax = Common.Round(decimal.Parse(this.clSalary.Rows[index]["clPaied"].ToString()), 2);
                         taxOther.Declared = int.Parse(this.clSalary.Rows[index]["clDeclared"].ToString());
-                        bool flag = salary.SavePersonalOther(Common.companyInfo.ID, taxYear, taxMonth, taxOther);
-                        if (!flag)
+                        if (!salary.SavePersonalOther(Common.companyInfo.ID, taxYear, taxMonth, taxOther))
                         {
                             salary.RollBack();
                             Common.PBEnd();
@@ -830,12 +825,12 @@ namespace PersonalTaxNet
                 // the grid dirty.
                 if (e.Col == 13)
                 {
-                    decimal d = (((decimal) this.clSalary.Rows[e.Row][12]) - ((decimal) this.clSalary.Rows[e.Row][13])) - ((decimal) this.clSalary.Rows[e.Row][14]);
-                    if (d < new decimal(0))
+                    decimal payTax = (((decimal) this.clSalary.Rows[e.Row][12]) - ((decimal) this.clSalary.Rows[e.Row][13])) - ((decimal) this.clSalary.Rows[e.Row][14]);
+                    if (payTax < new decimal(0))
                     {
-                        d = 0M;
+                        payTax = 0M;
                     }
-                    this.clSalary.Rows[e.Row][15] = d;
+                    this.clSalary.Rows[e.Row][15] = payTax;
                 }
                 else
                 {
