@@ -155,8 +155,7 @@ namespace PersonalTaxNet
                 tbl = this.ImportData(fileName, "Sheet1");
                 if (tbl != null)
                 {
-                    ClsTaxItems items = new ClsTaxItems(Common.ConnString);
-                    TaxItemsCollection taxItems = items.LoadTaxItems(false);
+                    TaxItemsCollection taxItems = new ClsTaxItems(Common.ConnString).LoadTaxItems(false);
                     for (i = 0; i < tbl.Rows.Count; i++)
                     {
                         Row row;
@@ -230,39 +229,39 @@ namespace PersonalTaxNet
             ClsSalary salary = new ClsSalary(Common.ConnString);
             try
             {
-                string companyID = Common.companyInfo.Num;
+                string companyNum = Common.companyInfo.Num;
                 ArrayList list = new ArrayList();
-                string[][] _Item = new string[1][];
+                string[][] details = new string[1][];
                 decimal total = 0;
                 // The company's existing log is deleted before anything is written, in the same
                 // transaction, so a later exception rolls the deletion back.
                 salary.BeginTrans();
-                salary.DeleteDeclareLog(companyID, 0);
+                salary.DeleteDeclareLog(companyNum, 0);
                 // Row 0 is the fixed header row.
                 for (int i = 1; i < this.clCollection.Rows.Count; i++)
                 {
-                    string[] _log = new string[] {
+                    string[] detail = new string[] {
                         this.clCollection.Rows[i]["clItem"].ToString(), this.clCollection.Rows[i]["clIncome"].ToString(), this.clCollection.Rows[i]["clDerate"].ToString(), this.clCollection.Rows[i]["clTaxIncome"].ToString(), this.clCollection.Rows[i]["clRate"].ToString(), this.clCollection.Rows[i]["clDeduct"].ToString(), this.clCollection.Rows[i]["clTax"].ToString(), this.clCollection.Rows[i]["clPaied"].ToString(), this.clCollection.Rows[i]["clFree"].ToString(), this.clCollection.Rows[i]["clPayTax"].ToString()
                      };
 
-                    // Index 9 is clPayTax, the last field in _log.
-                    total += decimal.Parse(_log[9]);
-                    list.Add(_log);
+                    // Index 9 is clPayTax, the last field in detail.
+                    total += decimal.Parse(detail[9]);
+                    list.Add(detail);
 
                     // A row with UserData is the last row of a month group, marked by LoadData;
                     // the rows collected so far are written as one declaration.
                     if (this.clCollection.Rows[i].UserData != null)
                     {
                         string[] tag = (string[])this.clCollection.Rows[i].UserData;
-                        _Item = new string[list.Count][];
+                        details = new string[list.Count][];
                         for (int j = 0; j < list.Count; j++)
                         {
-                            _Item[j] = (string[])list[j];
+                            details[j] = (string[])list[j];
                         }
 
                         // tag[2] goes through DateTime.Parse with the current culture; a value it
                         // cannot read throws, the log is restored and the method returns false.
-                        salary.WebDeclareLog(Common.companyInfo.ID, companyID, tag[0], tag[1], 1, total, DateTime.Parse(tag[2]), _Item, 0, 0);
+                        salary.WebDeclareLog(Common.companyInfo.ID, companyNum, tag[0], tag[1], 1, total, DateTime.Parse(tag[2]), details, 0, 0);
 
                         total = 0;
                         list.Clear();
