@@ -330,7 +330,7 @@ namespace PersonalTaxNet
         private void CalcCollectData()
         {
             int i = 0;
-            int freeType=0;
+            int rowsWritten=0;
             string year = dtSalary.Value.Year.ToString("0000");
             string month = dtSalary.Value.Month.ToString("00");
             ElveLor.TaxMonthGatherCollection coll;
@@ -355,46 +355,46 @@ namespace PersonalTaxNet
                     Cell.DoSetCellData(6, 5, coll[0].totalPaied);
                     Cell.DoSetCellData(7, 5, coll[0].freeTax);
                     Cell.DoSetCellData(8, 5, coll[0].totalpayTax);
-                    // freeType counts the rows already written, so the next block starts below
+                    // rowsWritten counts the rows already written, so the next block starts below
                     // them. Only the first entry of the type-0 gather is written, so it adds at
                     // most 1.
-                    freeType = 1;
+                    rowsWritten = 1;
                 }
                 coll = clsSalary.GatherMonthSalaryTax(Common.companyInfo.ID, year, month, 1);
                 // Type-1 rows follow the type-0 row. For example, 1 type-0 row plus 3 type-1 rows
                 // fill rows 5 to 8, and then 2 GatherMonthTax rows fill rows 9 and 10.
                 for (i = 0; i < coll.Length; i++)
                 {
-                    Cell.DoSetCellData(0, 5 + i + freeType, coll[i].taxItem);
-                    Cell.DoSetCellData(1, 5 + i + freeType, coll[i].taxPayers);
-                    Cell.DoSetCellData(2, 5 + i + freeType, coll[i].totalIncome);
-                    Cell.DoSetCellData(3, 5 + i + freeType, coll[i].totalFreeIncome);
-                    Cell.DoSetCellData(4, 5 + i + freeType, coll[i].totaltaxIncome);
-                    Cell.DoSetCellData(5, 5 + i + freeType, coll[i].totalTax);
+                    Cell.DoSetCellData(0, 5 + i + rowsWritten, coll[i].taxItem);
+                    Cell.DoSetCellData(1, 5 + i + rowsWritten, coll[i].taxPayers);
+                    Cell.DoSetCellData(2, 5 + i + rowsWritten, coll[i].totalIncome);
+                    Cell.DoSetCellData(3, 5 + i + rowsWritten, coll[i].totalFreeIncome);
+                    Cell.DoSetCellData(4, 5 + i + rowsWritten, coll[i].totaltaxIncome);
+                    Cell.DoSetCellData(5, 5 + i + rowsWritten, coll[i].totalTax);
 
-                    Cell.DoSetCellData(6, 5+i+freeType, coll[i].totalPaied);
-                    Cell.DoSetCellData(7, 5 + i + freeType, coll[i].freeTax);
-                    Cell.DoSetCellData(8, 5 + i + freeType, coll[i].totalpayTax);
+                    Cell.DoSetCellData(6, 5+i+rowsWritten, coll[i].totalPaied);
+                    Cell.DoSetCellData(7, 5 + i + rowsWritten, coll[i].freeTax);
+                    Cell.DoSetCellData(8, 5 + i + rowsWritten, coll[i].totalpayTax);
                 }
-                freeType += coll.Length;
+                rowsWritten += coll.Length;
 
                 coll = clsSalary.GatherMonthTax(Common.companyInfo.ID, year, month);
                 for (i = 0; i < coll.Length; i++)
                 {
-                    Cell.DoSetCellData(0, 5 + i + freeType, coll[i].taxItem);
-                    Cell.DoSetCellData(1, 5 + i + freeType, coll[i].taxPayers);
-                    Cell.DoSetCellData(2, 5 + i + freeType, coll[i].totalIncome);
-                    Cell.DoSetCellData(3, 5 + i + freeType, coll[i].totalFreeIncome);
-                    Cell.DoSetCellData(4, 5 + i + freeType, coll[i].totaltaxIncome);
-                    Cell.DoSetCellData(5, 5 + i + freeType, coll[i].totalTax);
+                    Cell.DoSetCellData(0, 5 + i + rowsWritten, coll[i].taxItem);
+                    Cell.DoSetCellData(1, 5 + i + rowsWritten, coll[i].taxPayers);
+                    Cell.DoSetCellData(2, 5 + i + rowsWritten, coll[i].totalIncome);
+                    Cell.DoSetCellData(3, 5 + i + rowsWritten, coll[i].totalFreeIncome);
+                    Cell.DoSetCellData(4, 5 + i + rowsWritten, coll[i].totaltaxIncome);
+                    Cell.DoSetCellData(5, 5 + i + rowsWritten, coll[i].totalTax);
 
-                    Cell.DoSetCellData(6, 5 + i + freeType, coll[i].totalPaied);
-                    Cell.DoSetCellData(7, 5 + i + freeType, coll[i].freeTax);
-                    Cell.DoSetCellData(8, 5 + i + freeType, coll[i].totalpayTax);
+                    Cell.DoSetCellData(6, 5 + i + rowsWritten, coll[i].totalPaied);
+                    Cell.DoSetCellData(7, 5 + i + rowsWritten, coll[i].freeTax);
+                    Cell.DoSetCellData(8, 5 + i + rowsWritten, coll[i].totalpayTax);
                 }
-                freeType += coll.Length;
-                // freeType is 0 only when all three sources returned nothing.
-                if (freeType == 0)
+                rowsWritten += coll.Length;
+                // rowsWritten is 0 only when all three sources returned nothing.
+                if (rowsWritten == 0)
                 {
                     Common.ShowError("没有本月度的个人收入纳税数据！");
                 }
@@ -495,10 +495,10 @@ namespace PersonalTaxNet
             clsSalary.BeginBatch();
             ElveLor.OtherSalaryCollection otherColl;
             ElveLor.TaxpayerInfo tpayer;
-            LanmeLio.ClsTaxpayer taxpayerer = new LanmeLio.ClsTaxpayer(Common.ConnString);
+            LanmeLio.ClsTaxpayer clsTaxpayer = new LanmeLio.ClsTaxpayer(Common.ConnString);
             int i;
             int count = 0;
-            int count1=0;
+            int monthShift=0;
 
             string year = dtSalary.Value.Year.ToString("0000");
             string month = dtSalary.Value.Month.ToString("00");
@@ -517,7 +517,7 @@ namespace PersonalTaxNet
                 for (i = 0; i < otherColl.Length; i++)
                 {
                     Cell.DoPaste(0, i + 3, true);
-                    tpayer = taxpayerer.GetTaxPayer(Common.companyInfo.ID, otherColl[i].Taxpayer);
+                    tpayer = clsTaxpayer.GetTaxPayer(Common.companyInfo.ID, otherColl[i].Taxpayer);
                     Cell.DoSetCellData(0, 3 + i, (i + 1));
                     Cell.DoSetCellData(1, 3 + i, tpayer.Name);
                     Cell.DoSetCellData(2, 3 + i, tpayer.IDCard);
@@ -525,16 +525,16 @@ namespace PersonalTaxNet
                     if (taxType > 1)
                     {
                         // Only taxType 2 and 3 have a month column. It shifts the tax and net
-                        // columns one place right. count1 is set inside the loop, so when there
+                        // columns one place right. monthShift is set inside the loop, so when there
                         // are no records it stays 0 and the totals formulas below use the
                         // unshifted columns.
-                        count1 = 1;
+                        monthShift = 1;
                         Cell.DoSetCellData(4, 3 + i, otherColl[i].Month);
                     }
                     // The net column is income minus tax. For example, income 1000 and tax 200
                     // give 800.
-                    Cell.DoSetCellData(4+count1, 3 + i, otherColl[i].payTax);
-                    Cell.DoSetCellData(5+count1, 3 + i, otherColl[i].Income - otherColl[i].payTax);
+                    Cell.DoSetCellData(4+monthShift, 3 + i, otherColl[i].payTax);
+                    Cell.DoSetCellData(5+monthShift, 3 + i, otherColl[i].Income - otherColl[i].payTax);
                 }
                 // Turns the record count into the last data row as a 1-based formula row number.
                 // Cell rows are 0-based here and the formulas are 1-based, so 5 records in rows 3
@@ -542,8 +542,8 @@ namespace PersonalTaxNet
                 count = count + 3;
                 // Rows - 2 is the template's totals row, the second-to-last row after the insert.
                 Cell.DoSetFormula(3, Cell.Rows - 2, "SUM(D4:D" + count.ToString() + ")");
-                Cell.DoSetFormula(4+count1, Cell.Rows - 2, "SUM("+Common.ColName(4+count1)+"4:"+Common.ColName(4+count1) + count.ToString() + ")");
-                Cell.DoSetFormula(5+count1, Cell.Rows - 2, "SUM(" + Common.ColName(5+count1) + "4:" + Common.ColName(5+count1) + count.ToString() + ")");
+                Cell.DoSetFormula(4+monthShift, Cell.Rows - 2, "SUM("+Common.ColName(4+monthShift)+"4:"+Common.ColName(4+monthShift) + count.ToString() + ")");
+                Cell.DoSetFormula(5+monthShift, Cell.Rows - 2, "SUM(" + Common.ColName(5+monthShift) + "4:" + Common.ColName(5+monthShift) + count.ToString() + ")");
                 Cell.DoCalculateAll();
                 Cell.DoClearSelection();
             }
@@ -557,7 +557,7 @@ namespace PersonalTaxNet
                 clsSalary.EndBatch();
                 clsSalary = null;
                 tpayer = null;
-                taxpayerer = null;
+                clsTaxpayer = null;
             }
         }
 
