@@ -36,7 +36,7 @@ namespace PersonalTaxNet
         public string putNo;
         public System.DateTime putDate;
         public SalStruct salStruct;
-        private DepartmentInfoCollection DepartmentInfo;
+        private DepartmentInfoCollection departments;
         public C1.Win.C1FlexGrid.C1FlexGrid Grid;
 		/// <summary> 
 		/// 必需的设计器变量。
@@ -338,7 +338,7 @@ namespace PersonalTaxNet
                 //<-- 发放日期
                 Cell.DoJoinCells(5, 3, Cell.Cols - 1, 3);
                 // An empty Department means the whole company, so the company name is shown.
-                Cell.DoSetCellData(1, 2, Department == "" ? Common.companyInfo.Name : DepartmentInfo.DepartmentName(Department));
+                Cell.DoSetCellData(1, 2, Department == "" ? Common.companyInfo.Name : departments.DepartmentName(Department));
                 Cell.DoSetCellData(5, 2, Common.companyInfo.TaxNum);
                 Cell.DoSetCellData(1, 3, taxYear + "年" + taxMonth + "月" + salStruct.Name);
                 Cell.DoSetCellData(5, 3, putDate.ToString("yyyy年MM月dd日"));
@@ -412,8 +412,8 @@ namespace PersonalTaxNet
                     {
                         // In a payslip the item columns start at 3, so Order 1 gives 1 + 2 = 3,
                         // matching the headers written at i + 3.
-                        int cols = salStruct.StructItems.Order(monthSubentry[i].salItems[j].SalItem) + 2;
-                        Cell.DoSetCellData(cols, i * 3 + 1, monthSubentry[i].salItems[j].Quantity);
+                        int col = salStruct.StructItems.Order(monthSubentry[i].salItems[j].SalItem) + 2;
+                        Cell.DoSetCellData(col, i * 3 + 1, monthSubentry[i].salItems[j].Quantity);
                     }
                     Cell.DoSetCellData(Cell.Cols - 2, i * 3 + 1, putDetail[i].Tax);
                     Cell.DoSetCellData(Cell.Cols - 1, i * 3 + 1, putDetail[i].realIncome1);
@@ -550,7 +550,7 @@ namespace PersonalTaxNet
 				Cell.DoJoinCells(1, 2, Cell.Cols - 1, 2);
 				//<-- 纳税申报表编号
                 Cell.DoJoinCells(5, 3, Cell.Cols - 1, 3);
-                Cell.DoSetCellData(1, 2, Department == "" ? Common.companyInfo.Name : DepartmentInfo.DepartmentName(Department));
+                Cell.DoSetCellData(1, 2, Department == "" ? Common.companyInfo.Name : departments.DepartmentName(Department));
                 Cell.DoSetCellData(5, 3, Common.companyInfo.TaxNum);
                 Cell.DoSetCellData(1, 3, taxYear + "年" + salStruct.Name);
                 Cell.DoSetCellData(Cell.Cols - 2, Cell.Rows - 1, "制表：");
@@ -680,9 +680,9 @@ namespace PersonalTaxNet
                 {
                     Cell.DoPaste(0, 4 + i, true);
                     Cell.DoSetCellData(0, 4 + i, i + 1);
-                    // Department codes are turned into names through DepartmentInfo, which
+                    // Department codes are turned into names through departments, which
                     // LoadTemplate fills.
-                    Cell.DoSetCellData(1, 4 + i, DepartmentInfo.DepartmentName(table.Rows[i]["ddept"].ToString()));
+                    Cell.DoSetCellData(1, 4 + i, departments.DepartmentName(table.Rows[i]["ddept"].ToString()));
                     Cell.DoSetCellData(2, 4 + i, table.Rows[i]["payers"]);
                     Cell.DoSetCellData(3, 4 + i, table.Rows[i]["totalincome"]);
                     Cell.DoSetCellData(4, 4 + i, table.Rows[i]["totaltax"]);
@@ -771,7 +771,7 @@ namespace PersonalTaxNet
                 {
                     Cell.DoPaste(0, 4 + i, true);
                     Cell.DoSetCellData(0, 4 + i, i + 1);
-                    Cell.DoSetCellData(1, 4 + i, DepartmentInfo.DepartmentName(table.Rows[i]["ddept"].ToString()));
+                    Cell.DoSetCellData(1, 4 + i, departments.DepartmentName(table.Rows[i]["ddept"].ToString()));
                     // The yearly payer count comes from a separate query per department instead of
                     // a column of the table.
                     Cell.DoSetCellData(2, 4 + i, clsSalary.CalcPayer(Common.companyInfo.ID, table.Rows[i]["ddept"].ToString(), salStruct.Code, taxYear));
@@ -828,7 +828,7 @@ namespace PersonalTaxNet
         private void LoadDepartments()
         {
             LanmeLio.ClsDepartment department = new LanmeLio.ClsDepartment(Common.ConnString);
-            this.DepartmentInfo = department.LoadDepartment(Common.companyInfo.ID, true, false);
+            this.departments = department.LoadDepartment(Common.companyInfo.ID, true, false);
             department = null;
         }
 
