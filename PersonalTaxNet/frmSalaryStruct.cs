@@ -890,12 +890,12 @@ namespace PersonalTaxNet
             #endregion
 
             // 保存进数据库
-            LanmeLio.ClsSalaryStruct ClsSalaryStruct = new LanmeLio.ClsSalaryStruct(Common.ConnString);
+            LanmeLio.ClsSalaryStruct clsSalaryStruct = new LanmeLio.ClsSalaryStruct(Common.ConnString);
             string MsgText = "";
-            bool ReturnValue = ClsSalaryStruct.Add(Info, out MsgText);
+            bool ReturnValue = clsSalaryStruct.Add(Info, out MsgText);
             Common.MessageBox(MsgText);
             Info = null; // 用来在编辑时重新读取结构信息
-            ClsSalaryStruct = null;
+            clsSalaryStruct = null;
             item = null;
 
             // 操作成功后
@@ -949,13 +949,13 @@ namespace PersonalTaxNet
             #endregion
 
             // 保存进数据库
-            LanmeLio.ClsSalaryStruct ClsSalaryStruct = new LanmeLio.ClsSalaryStruct(Common.ConnString);
+            LanmeLio.ClsSalaryStruct clsSalaryStruct = new LanmeLio.ClsSalaryStruct(Common.ConnString);
             string MsgText = "";
-            bool ReturnValue = ClsSalaryStruct.Edit(Info, out MsgText);
+            bool ReturnValue = clsSalaryStruct.Edit(Info, out MsgText);
 
             Common.MessageBox(MsgText);
             Info = null; // 用来在编辑时重新读取结构信息
-            ClsSalaryStruct = null;
+            clsSalaryStruct = null;
             item = null;
 
             // 操作成功后
@@ -1021,10 +1021,10 @@ namespace PersonalTaxNet
             // This is set before any checkbox is touched below and cleared at the end, so the
             // special-item handlers ignore the Checked changes made while loading.
             IsLoadForm = true;
-            LanmeLio.ClsSalaryStruct ClsSalaryStruct = new LanmeLio.ClsSalaryStruct(Common.ConnString);
+            LanmeLio.ClsSalaryStruct clsSalaryStruct = new LanmeLio.ClsSalaryStruct(Common.ConnString);
             // The instance passed to the constructor supplies only Company and Code here. It is
             // then replaced by the full record read from the database.
-            Info = ClsSalaryStruct.GetSalaryStructInfo(Info.Company, Info.Code);
+            Info = clsSalaryStruct.GetSalaryStructInfo(Info.Company, Info.Code);
 
             txtCode.Enabled = false; // 信息的主键编辑时不允许修改
             txtCode.Text = Info.Code;
@@ -1087,25 +1087,25 @@ namespace PersonalTaxNet
             }
             #endregion
             IsLoadForm = false;
-            ClsSalaryStruct = null;
+            clsSalaryStruct = null;
         }
         #endregion
 
         #region -- 添加个税税目
         private void GetTaxItems()
         {
-            LanmeLio.ClsTaxItems ClsTaxItems = new LanmeLio.ClsTaxItems(Common.ConnString);
-            ElveLor.TaxItemsCollection TaxItems = ClsTaxItems.LoadTaxItems(true);
+            LanmeLio.ClsTaxItems clsTaxItems = new LanmeLio.ClsTaxItems(Common.ConnString);
+            ElveLor.TaxItemsCollection taxItems = clsTaxItems.LoadTaxItems(true);
 
             cbItem.Items.Clear();
-            for (int i = 0; i < TaxItems.Length; i++)
+            for (int i = 0; i < taxItems.Length; i++)
             {
                 // Add and Edit parse the "[ID]Name" form back by position, so its layout must stay
                 // as it is.
-                cbItem.Items.Add("[" + TaxItems[i].ID + "]" + TaxItems[i].Name);
+                cbItem.Items.Add("[" + taxItems[i].ID + "]" + taxItems[i].Name);
             }
-            ClsTaxItems = null;
-            TaxItems = null;
+            clsTaxItems = null;
+            taxItems = null;
         }
         #endregion
 
