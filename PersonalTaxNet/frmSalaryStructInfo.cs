@@ -268,11 +268,11 @@ namespace PersonalTaxNet
 			if (Common.MessageBox("您确定要删除选中的工资结构吗？",MessageBoxButtons.YesNo,MessageBoxIcon.Question)==DialogResult.No)
 				return;
 			string sInfo;
-			bool flag;
+			bool deleted;
 			ClsSalaryStruct C = new ClsSalaryStruct(Common.ConnString);
-			flag = C.Delete(Common.companyInfo.ID,((SalStruct)clInfo.Rows.Selected[0].UserData).Code,out sInfo);
+			deleted = C.Delete(Common.companyInfo.ID,((SalStruct)clInfo.Rows.Selected[0].UserData).Code,out sInfo);
 			C = null;
-			if (flag)
+			if (deleted)
 			{
 				LoadStructs();
 			}
