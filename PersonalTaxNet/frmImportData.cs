@@ -19,7 +19,7 @@ namespace PersonalTaxNet
 		private System.Windows.Forms.Button btnCancel;
 		private System.Windows.Forms.Button btnPath;
 		private System.Windows.Forms.ListView LvField;
-		private string[] Lvitems;
+		private string[] itemNames;
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.ComboBox cbWays;
@@ -38,7 +38,7 @@ namespace PersonalTaxNet
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
-		public frmImportData(string[] Lvitem)
+		public frmImportData(string[] itemNames)
 		{
 			//
 			// Windows 窗体设计器支持所必需的
@@ -46,10 +46,10 @@ namespace PersonalTaxNet
 			InitializeComponent();
 
 			ConfirmImport = false;
-			this.Lvitems = Lvitem;
+			this.itemNames = itemNames;
 		}
 
-		public frmImportData(string[] Lvitem, bool SetItem)
+		public frmImportData(string[] itemNames, bool SetItem)
 		{
 			//
 			// Windows 窗体设计器支持所必需的
@@ -57,7 +57,7 @@ namespace PersonalTaxNet
 			InitializeComponent();
 
 			ConfirmImport = false;
-			this.Lvitems = Lvitem;
+			this.itemNames = itemNames;
 			// When false, every item stays checked from Load and cannot be unchecked.
 			this.LvItems.Enabled = SetItem;
 		}
@@ -287,10 +287,10 @@ namespace PersonalTaxNet
 
 		private void frmImportData_Load(object sender, System.EventArgs e)
 		{
-			for(int i=0;i<Lvitems.Length;i++)
+			for(int i=0;i<itemNames.Length;i++)
 			{
 				System.Windows.Forms.ListViewItem li;
-				li = LvItems.Items.Add(Lvitems[i]);
+				li = LvItems.Items.Add(itemNames[i]);
 				li.Checked = true;
 			}
 			// CompWays is this index, in the order the list items are added.
@@ -413,7 +413,7 @@ namespace PersonalTaxNet
 			{	
 				if(LvItems.Items[i].Checked == true)
 				{
-					// 1-based positions of the checked rows in the order Lvitems was given; with
+					// 1-based positions of the checked rows in the order itemNames was given; with
 					// rows 0 and 2 checked this gives {1, 3}.
 					ImportItem[j] = i+1;
 					j++;
