@@ -326,7 +326,7 @@ namespace PersonalTaxNet
 		{
 			// The grid's row minimum height is 21, so this counts how many rows fit in the visible
 			// area; the header row is included.
-			int nlen = (int)(clInfo.Height/21);
+			int nlen = clInfo.Height/21;
 			ClsTaxItems myClass = new ClsTaxItems (Common.ConnString);
 			TaxItemsCollection myTaxitems = myClass.LoadTaxItems(false);
 			// Resetting to 1 keeps only the header row, so each reload replaces the list instead
