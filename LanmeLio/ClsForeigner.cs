@@ -318,7 +318,7 @@ namespace LanmeLio
 			DataTable DT=new DataTable();
 			OleDbDataAdapter MyAdp;
 			OleDbConnection Cn=new OleDbConnection(ConnString);
-			ForeignerInfoCollection Info=new ForeignerInfoCollection();
+			ForeignerInfoCollection col=new ForeignerInfoCollection();
 			try 
 			{
 				strSql="select * from foreigner_Info where TAXPAYERID=?" ;
@@ -332,9 +332,9 @@ namespace LanmeLio
 				MyAdp.Fill(DT);
 				for(int i=0;i<DT.Rows.Count;i++)
 				{
-					Info.Add(SetValue(DT.Rows[i]));
+					col.Add(SetValue(DT.Rows[i]));
 				}
-				return Info;
+				return col;
 			}
 			catch (Exception)
 			{
